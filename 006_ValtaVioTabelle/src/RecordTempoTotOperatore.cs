@@ -1,0 +1,72 @@
+namespace ValtaVio.Tabelle
+{
+    /// <summary>
+    /// Classe RecordTempoTotOperatore.
+    /// </summary>
+    public class RecordTempoTotOperatore : RecordTempoProduzione
+    {
+        #region Construttori
+
+        /// <summary>
+        /// Four per-operation entries, in slots 0 to 3. The setter accepts any array, so length
+        /// four is kept only by the constructor.
+        /// </summary>
+        public RecordTempoProduzione[] VettoreRecordTempoProduzione
+        {
+            get { return _VettoreRecordTempoProduzione; }
+            set { _VettoreRecordTempoProduzione = value; }
+        }
+
+        private RecordTempoProduzione[] _VettoreRecordTempoProduzione = null;
+
+        public RecordTempoTotOperatore()
+        {
+            // Every new instance gets four non-null entries. Slot i has TipoOperazione i+1, for
+            // example slot 2 has "3".
+            _VettoreRecordTempoProduzione = new RecordTempoProduzione[4];
+            _VettoreRecordTempoProduzione[0] = new RecordTempoProduzione();
+            _VettoreRecordTempoProduzione[1] = new RecordTempoProduzione();
+            _VettoreRecordTempoProduzione[2] = new RecordTempoProduzione();
+            _VettoreRecordTempoProduzione[3] = new RecordTempoProduzione();
+            _VettoreRecordTempoProduzione[0].TipoOperazione = "1";
+            _VettoreRecordTempoProduzione[1].TipoOperazione = "2";
+            _VettoreRecordTempoProduzione[2].TipoOperazione = "3";
+            _VettoreRecordTempoProduzione[3].TipoOperazione = "4";
+        }
+
+        #endregion Construttori
+
+        #region Metodi
+
+        /// <summary>
+        /// Metodo Copy.
+        /// </summary>
+        /// <returns>The copied RecordTempoTotOperatore.</returns>
+        public RecordTempoTotOperatore Copy()
+        {
+            // The new object's per-operation entries come from its constructor, not from this
+            // instance. Only TipoOperazione is set on each of them.
+            RecordTempoTotOperatore objCopy = new RecordTempoTotOperatore();
+            // Each related record is duplicated through its own Copy and cast back, so the copy
+            // does not share these objects with the source.
+            objCopy.RecordRigaOrdinePro = (RecordRigaOrdinePro)RecordRigaOrdinePro.Copy();
+            objCopy.RecordDipendente = (RecordDipendente)RecordDipendente.Copy();
+            objCopy.RecordRisorsa = (RecordRisorsa)RecordRisorsa.Copy();
+            objCopy.DataTran = this.DataTran;
+            objCopy.DataFine = this.DataFine;
+            objCopy.OraFine = this.OraFine;
+            objCopy.OraInizio = this.OraInizio;
+            // Only year, number and line are copied into the new object's RigaOrdiniCli2.
+            objCopy.RecordOrdinePro.RigaOrdiniCli2.Anno = this.RecordOrdinePro.RigaOrdiniCli2.Anno;
+            objCopy.RecordOrdinePro.RigaOrdiniCli2.Numero = this.RecordOrdinePro.RigaOrdiniCli2.Numero;
+            objCopy.RecordOrdinePro.RigaOrdiniCli2.Riga = this.RecordOrdinePro.RigaOrdiniCli2.Riga;
+            objCopy.TipoTime = this.TipoTime;
+            objCopy.TempoTot = this.TempoTot;
+            objCopy.TipoTran = this.TipoTran;
+            objCopy.TipoOperazione = this.TipoOperazione;
+            return objCopy;
+        }
+
+        #endregion Metodi
+    }
+}

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Schema;
-using SaveVariabili;
 using System.Globalization;
 
 namespace Bralarex.XmlDoc

@@ -1,4 +1,3 @@
-using Bralarex.Data;
 using System;
 using System.IO;
 using System.Text;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.IO;
 using System.Xml.Linq;
-using Bralarex.Data;
 namespace Bralarex.XmlDoc
 {
     /// <summary>

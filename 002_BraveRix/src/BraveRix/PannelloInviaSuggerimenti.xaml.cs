@@ -19,11 +19,6 @@ using System.Net.Mail;
 
 namespace BraveRix
 {
-    /// <summary>
-    /// Signature of clickSullaChiusuraSullHeader.
-    /// </summary>
-    public delegate void delegatoChiudiControlloForm(object sender, System.EventArgs e);
-
      public partial class PannelloInviaSuggerimenti : ChildWindow
     {
         public PannelloInviaSuggerimenti()

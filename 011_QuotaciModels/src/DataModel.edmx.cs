@@ -154,18 +154,18 @@ namespace Quotaci.Models
 
    
 
-    public class ElravioDBContext : DbContext
+    public class MekDBContext : DbContext
     {
         /// <summary>
         /// Each context owns its own TimeClass instance.
         /// </summary>
         public TimeClass TC = new TimeClass();
 
-        public ElravioDBContext()
+        public MekDBContext()
         {
         }
 
-        public ElravioDBContext(string connectionString)
+        public MekDBContext(string connectionString)
             : base(connectionString)
         {
         }

@@ -9,7 +9,7 @@ namespace Quotaci.Models
         /// Only "sqlite3" builds a connection string. Any other dbtype passes an empty string to
         /// the context.
         /// </summary>
-        public static ElravioDBContext
+        public static MekDBContext
             GetDbContext(string dbName, string dbtype)
         {
             string cnStr = "";
@@ -26,7 +26,7 @@ namespace Quotaci.Models
 
                     break;
             }
-            ElravioDBContext db = new ElravioDBContext(cnStr);
+            MekDBContext db = new MekDBContext(cnStr);
             return db;
         }
 

@@ -9,14 +9,14 @@ using System.Collections;
 
 namespace Quotaci.Models
 {
-    public class ElravioDBContext_NODB
+    public class MekDBContext_NODB
     {
         public TimeClass TC = new TimeClass();
         /// <summary>
         /// Base units must be built before the ISO units, because each ISO unit looks up its
         /// BaseUnit in UnitaBaseISQ; reversing the order would throw on a null source.
         /// </summary>
-        public ElravioDBContext_NODB() {
+        public MekDBContext_NODB() {
             {
                 //Inizializziamo le unità di misura ISO di base
                 UnitaBaseISQ = new List<BaseUnitISQ>() {

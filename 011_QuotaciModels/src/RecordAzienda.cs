@@ -10,7 +10,7 @@ namespace Quotaci.Models
     /// <summary>
     /// Only adds a parameterless constructor that forwards to the base context.
     /// </summary>
-    public class DittaContext : ElravioDBContext_NODB
+    public class DittaContext : MekDBContext_NODB
     {
         public DittaContext() : base(){ }
 

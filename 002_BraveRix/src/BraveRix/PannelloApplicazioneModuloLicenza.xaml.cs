@@ -5,7 +5,6 @@ using System.Windows.Media;
 using Bralarex.TimeFunction.Port;
 using Bralarex.Risorse;
 
-using DatabaseLayer;
 using ValtaVio.Funzioni;
 using Bralarex.UserControls.Cs;
 

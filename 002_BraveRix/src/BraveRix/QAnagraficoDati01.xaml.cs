@@ -1,5 +1,4 @@
 using ControlliMekerp;
-using ControlliMekerp.MP7_Pulsanti;
 using System.Windows;
 using System.Windows.Controls;
 using Bralarex.Risorse;

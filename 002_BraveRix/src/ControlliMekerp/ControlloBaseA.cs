@@ -3,10 +3,9 @@ using System.Windows;
 using System.Windows.Controls;
 using Bralarex.Risorse;   
  
-using DatabaseLayer;
  
 using Bralarex.TimeFunction.Port;
-using Dorrovel.Models;
+using Dorrovel = Quotaci;
 
 namespace ControlliMekerp
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Data;
-using Bralarex.Gestioni.Database;
-using Bralarex.Tabelle;
 using Bralarex.Database;
 
 

@@ -4,14 +4,7 @@ using System;
 using System.Data;
 using System.Collections;
 
-using MecServerC.Delegati;
-using MecServerC.Server;
-using MecServerC.Listini;
-using MecServerC.Attivita;
-using MecServerC.Giacenze;
 using Bralarex.Risorse;
-using ValtaVio.Delegati;
-using MecStruct;
 
 namespace ValtaVio.Tabelle
 {

@@ -23,13 +23,13 @@ namespace ValtaVio.Tabelle.Pdm
         public RecordPosizioneFeature()
         {
             this.Piazzamento = 0;
-            this._RecordArticolo = new ValtaVio.Tabelle.Pdm.RecordArticolo();
+            this._RecordArticolo = new ValtaVio.Tabelle.RecordArticolo();
             this._RecordFeature = new ValtaVio.Tabelle.Pdm.RecordFeature();
 
         }
 
-        private ValtaVio.Tabelle.Pdm.RecordArticolo _RecordArticolo;
-        public ValtaVio.Tabelle.Pdm.RecordArticolo RecordArticolo
+        private ValtaVio.Tabelle.RecordArticolo _RecordArticolo;
+        public ValtaVio.Tabelle.RecordArticolo RecordArticolo
         {
             get { return _RecordArticolo; }
             set { _RecordArticolo = value; }
@@ -47,7 +47,7 @@ namespace ValtaVio.Tabelle.Pdm
         public RecordPosizioneFeature(String codice)
         {
             this.Piazzamento = 0;
-            this._RecordArticolo = new ValtaVio.Tabelle.Pdm.RecordArticolo();
+            this._RecordArticolo = new ValtaVio.Tabelle.RecordArticolo();
             this._RecordFeature = new ValtaVio.Tabelle.Pdm.RecordFeature();
             this._RecordFeature.Codice = codice;
         }

@@ -1,0 +1,16 @@
+namespace Bralarex.Database
+{
+    /// <summary>
+    /// Aiuti per comporre il testo SQL.
+    /// </summary>
+    public static class SqlBralarex
+    {
+        /// <summary>
+        /// Testo da mettere fra apici: gli apici vengono raddoppiati, null diventa vuoto.
+        /// </summary>
+        public static string StringaSql(string valore)
+        {
+            return (valore ?? "").Replace("'", "''");
+        }
+    }
+}

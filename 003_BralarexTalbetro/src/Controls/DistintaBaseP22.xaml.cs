@@ -2,6 +2,7 @@
 
 namespace Bralarex.Talbetro.Controls
 {
+    using ValtaVio;
     using ValtaVio.Tabelle;
     using Bralarex.Risorse;
     using Quotaci.Models;
@@ -29,7 +30,7 @@ namespace Bralarex.Talbetro.Controls
 		public SottoFamiglieMateriali listaMateriali {get; set;}
 		private bool EditCommited = false;
 		
-		public static readonly DependencyProperty myTextProperty = DependencyProperty.Register("mySfrido", typeof(double), typeof(DistintaBaseP22), new PropertyMetadata(null));
+		public static readonly DependencyProperty myTextProperty = DependencyProperty.Register("mySfrido", typeof(double), typeof(DistintaBaseP22), new PropertyMetadata(0.0));
 		
 		public ValtaVio.Tabelle.RecordMaterialeDettagli materialePredefinito {get;set;}
 		

@@ -1,9 +1,5 @@
 using System.Collections.ObjectModel;
-using TipoPartTime;
 using ValtaVio;
-using ValtaVio.Controlli;
-using ValtaVio.Documenti;
-using ValtaVio.Bridge;
 using System.Windows;
 using System.Windows.Controls;
 using ValtaVio.Tabelle;

@@ -3,12 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Bralarex.Risorse;
 using ControlliMekerp;
-using DocumentiNelGestionale;
-using Bralarex.Databases;
 using BraveRix;
-using MekerpCompact_4_0;
-using MekerpCompact_4_0.MekErp.Componenti;
-using MekerpMsgs;
 namespace Bralarex.Talbetro.Controls
 {
     public partial class P22_RiepilogoMaterriale : ControlliMekerp.ControlloBaseA

@@ -1,5 +1,3 @@
-using Bralarex.Data.Collaudi;
-using ValtaVio.Natura;
 using ValtaVio.Tabelle;
 using System;
 using System.Collections.ObjectModel;

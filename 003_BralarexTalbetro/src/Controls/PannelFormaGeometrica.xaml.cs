@@ -103,6 +103,9 @@ namespace Bralarex.Talbetro.Controls
 
         private void RadioButton_Checked(object sender, RoutedEventArgs e)
         {
+            if (sender == rdbTondo) SelectedRadioButton = FormaGeometricaEnum.Tondo;
+            if (sender == rdbQuadro) SelectedRadioButton = FormaGeometricaEnum.Piatto;
+            if (sender == rdbTubo) SelectedRadioButton = FormaGeometricaEnum.Tubo;
         }
 
         #region tipoPreventivo (proper ty)

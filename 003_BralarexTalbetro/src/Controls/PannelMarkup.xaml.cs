@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using ValtaVio.Tabelle;
-using ValtaVio.Lavorazioni;
 using Bralarex.Risorse;
 
 namespace Bralarex.Talbetro.Controls

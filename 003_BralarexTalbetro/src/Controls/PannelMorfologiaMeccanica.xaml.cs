@@ -59,7 +59,7 @@ namespace Bralarex.Talbetro.Controls
         }
 
         public static readonly DependencyProperty myTextProperty =
-        DependencyProperty.Register("mySfrido2", typeof(double), typeof(PannelMorfologiaMeccanica), new PropertyMetadata(null));
+        DependencyProperty.Register("mySfrido2", typeof(double), typeof(PannelMorfologiaMeccanica), new PropertyMetadata(0.0));
 
 
         public double myPesoNetto
@@ -72,7 +72,7 @@ namespace Bralarex.Talbetro.Controls
         }
 
         public static readonly DependencyProperty myPesoNettoProperty =
-        DependencyProperty.Register("myPesoNetto", typeof(double), typeof(PannelMorfologiaMeccanica), new PropertyMetadata(null));
+        DependencyProperty.Register("myPesoNetto", typeof(double), typeof(PannelMorfologiaMeccanica), new PropertyMetadata(0.0));
 
 
         public static readonly DependencyProperty CurrentDBProperty =
@@ -262,14 +262,13 @@ namespace Bralarex.Talbetro.Controls
             this.labelSelezionaIlMateriale.Text = Bralarex.Risorse.Vocabolario.MaterialSelect;
             this.lblPesoSpecificoGenerale.Content = Bralarex.Risorse.Vocabolario.SpecificWeight;
             this.lblSfridoGenerale.Text = Bralarex.Risorse.Vocabolario.Waste + "(%)";
-            this.txtPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
+            this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
 
             this.RiepilogoMateriale1.Traduci();
             if (this.listaMateriali != null)
             {
                 this.listaMateriali.Traduci();
             }
-            this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
         }
 
         public void CaricaFieXml()

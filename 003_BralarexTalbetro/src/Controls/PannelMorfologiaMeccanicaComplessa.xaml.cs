@@ -305,7 +305,7 @@ namespace Bralarex.Talbetro.Controls
             }
             if (txtPesoNetto != null)
             {
-                this.txtPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
+                this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
             }
 
             if (this.RiepilogoMateriale1 != null)
@@ -319,7 +319,6 @@ namespace Bralarex.Talbetro.Controls
 
             if (this.lblPesoNetto != null)
             {
-                this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
             }
 
             if (this.rdbQuadro != null)

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using Bralarex.UserControls;
+using Cs = Bralarex.UserControls.Cs;
 using Xceed.Wpf.Toolkit.Core;
 using System.Xml;
 using System.IO;

@@ -17,7 +17,6 @@ using Bralarex.Talbetro.Data;
 using Quotaci.Models;
 using Xceed.Wpf.Toolkit;
 
-using Quotaci2.Models;
 using ControlliMekerp;
 using Xceed.Wpf.Toolkit.Core;
 
@@ -424,6 +423,7 @@ namespace Bralarex.Talbetro.Controls
             PannelMorfologiaMeccanica1.CurrentDatabase2 = MyDatabase;
 
             RiepilogoMateriale1.txtRicarica.Visibility = Visibility.Hidden;
+            Traduci();
 
 
             AssegnaDatiAiControlli();
@@ -477,7 +477,7 @@ namespace Bralarex.Talbetro.Controls
 
             // This replaces the quotation object. Every value used afterwards comes from the
             // loaded file through the controls filled below.
-            quotation = WrapperUBLServer.CaricaPreventivo_Brinelio(fileName_in: fileName, cultureName: System.Globalization.CultureInfo.CurrentCulture.Name);
+            quotation = WrapperUBLServer.CaricaPreventivo_Brinelio(filename: fileName, NazioneLingua: System.Globalization.CultureInfo.CurrentCulture.Name);
 
             P24Header1.txtArticolo.Text = quotation.RecordArticolo2.Codice;
             P24Header1.txtDescrizione.Text = quotation.RecordArticolo2.Descrizione;
@@ -1100,7 +1100,7 @@ namespace Bralarex.Talbetro.Controls
                 }
                 if (quotation.tipoPreventivo == TipoPreventivoTalbetro.Tornitura)
                 {
-                    quotation.tipoDiCollaudo = P24Carpenteria1Pesante1.TipoDiCollaudo;
+                    quotation.tipoDiCollaudo = P24TornituraAPeso1.TipoDiCollaudo;
                 }
             }
         }
@@ -1277,6 +1277,7 @@ namespace Bralarex.Talbetro.Controls
                         quotation.RecordArticolo2.PesoNetto = PannelMorfologiaMeccanica1.myPesoNetto;
 
                         quotation.CostoMatPreventivoNoRicarica = PannelMorfologiaMeccanica1.CostoPesoNoRicarica;
+                        quotation.RicaricaCostoMatPreventivo = PannelMorfologiaMeccanica1.myRicaricaMateriale;
                     }
 
                     // These types have no area, so it is shown as 0 and its labels are hidden.
@@ -1305,7 +1306,7 @@ namespace Bralarex.Talbetro.Controls
 
                             if (quotation.MaterialeUnico != null)
                             {
-                                ComponenteP22 riga = new ComponenteP22{ MaterialeDettagli = materialePredefinito };
+                                ComponenteP22 riga = new ComponenteP22{ MaterialeDettagli = quotation.MaterialeUnico };
                                 // The largest diameter comes from the turning panel and drives
                                 // both the lathe choice and the cut time.
                                 riga.DiametroMax = PannelMorfologiaMeccanicaTornituraAPeso1.myDiaMax;
@@ -1355,6 +1356,7 @@ namespace Bralarex.Talbetro.Controls
                         quotation.RecordArticolo2.PesoNetto = PannelMorfologiaMeccanicaTornituraAPeso1.myPesoNetto;
 
                         quotation.CostoMatPreventivoNoRicarica = PannelMorfologiaMeccanicaTornituraAPeso1.CostoPesoNoRicarica;
+                        quotation.RicaricaCostoMatPreventivo = PannelMorfologiaMeccanicaTornituraAPeso1.myRicaricaMateriale;
                     }
 
                     areaMetroQuadroTotale = 0;
@@ -1471,8 +1473,7 @@ namespace Bralarex.Talbetro.Controls
                                 {
                                     foreach(double s in setUpLista)
                                     {
-                                        int si = (int)s;
-                                        if(si == comp.DimZ)
+                                        if(s == comp.DimZ)
                                         {
                                             noPresente = true;
                                             break;
@@ -1500,7 +1501,7 @@ namespace Bralarex.Talbetro.Controls
                             // Components with DimZ 0 add no setup.
                             for (int i = 0; i < setUpLista.Count; i++)
                             {
-                                lavo.Output2 += taglioLaser.TempoSetup(Observable_distinta[i].MaterialeDettagli.RecordMateriale.Codice, Observable_distinta[i].DimZ);
+                                lavo.Output2 += taglioLaser.TempoSetup(Observable_distinta.First(c => c.DimZ == setUpLista[i]).MaterialeDettagli.RecordMateriale.Codice, setUpLista[i]);
                             }
                         }
 
@@ -1821,6 +1822,10 @@ namespace Bralarex.Talbetro.Controls
                                     // rate on every run. With no lathe chosen, the row keeps the
                                     // cost it already had.
                                     lavo.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = quotation.tornioPrincipale.CostoOrario;
+                                }
+                                if (quotation.tipoDiCollaudo != null)
+                                {
+                                    lavo.Output1 = sfacciatura.TempoLavorazione(quotation.tipoDiCollaudo.Codice, PannelMorfologiaMeccanicaTornituraAPeso1.myLunghezza);
                                 }
                             }
                         }
@@ -2674,6 +2679,7 @@ namespace Bralarex.Talbetro.Controls
 
                     if (!trovato)
                     {
+                        nomeLaser = "LaserCutting";
                         foreach (System.Xml.XmlNode nodeProcessHourlyCost in node.ChildNodes)
                         {
                             try
@@ -2778,6 +2784,14 @@ namespace Bralarex.Talbetro.Controls
                 }
 
             }
+
+            if (Observable_distinta_Plus != null)
+            {
+                foreach (RecordRigaDBPlus rec in Observable_distinta_Plus)
+                {
+                    rec.Refresh();
+                }
+            }
         }
 
         /// <summary>
@@ -2863,6 +2877,7 @@ namespace Bralarex.Talbetro.Controls
                         {
                             ciclo.DescrizioneDefault = "Satin_finish";
                         }
+                        ciclo.Descrizione = Bralarex.Risorse.Vocabolario.ResourceManager.GetString(ciclo.DescrizioneDefault, Thread.CurrentThread.CurrentUICulture) ?? ciclo.Descrizione;
                     }
                 }
             }

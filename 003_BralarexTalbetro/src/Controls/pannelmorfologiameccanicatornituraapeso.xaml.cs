@@ -328,13 +328,12 @@ namespace Bralarex.Talbetro.Controls
             labelSelezionaIlMateriale.Text = Bralarex.Risorse.Vocabolario.MaterialSelect;
             lblPesoSpecificoGenerale.Content = Bralarex.Risorse.Vocabolario.SpecificWeight;
             lblSfridoGenerale.Text = Bralarex.Risorse.Vocabolario.Waste + "(%)";
-            txtPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
+            lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
             RiepilogoMateriale1.Traduci();
             if (listaMateriali != null)
             {
                 listaMateriali.Traduci();
             }
-            lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
             rdbQuadro.Content = Bralarex.Risorse.Vocabolario.square + '/' + Bralarex.Risorse.Vocabolario.Lamiera;
             rdbTondo.Content = Bralarex.Risorse.Vocabolario.cylinder;
             rdbTubo.Content = Bralarex.Risorse.Vocabolario.tube;
@@ -617,6 +616,35 @@ namespace Bralarex.Talbetro.Controls
             }
             bi2.EndInit();
             Image1.Source = bi2;
+        }
+
+        private void txtDimensioni_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            double valore = 0;
+            BraveRix.TextBoxUnsignedDec txtBox = (BraveRix.TextBoxUnsignedDec)sender;
+            if (txtBox.Text.Trim().Length > 0)
+            {
+                valore = Convert.ToDouble(txtBox.Text.Trim());
+            }
+            switch (txtBox.Name)
+            {
+                case "txtLunghezza":
+                    myLunghezza = valore;
+                    break;
+                case "txtDiametroMax":
+                    myDiaMax = valore;
+                    break;
+                case "txtDiametroMin":
+                    myDiaMIn = valore;
+                    break;
+            }
+        }
+
+        private void RadioButton_Checked(object sender, RoutedEventArgs e)
+        {
+            if (sender == rdbTondo) SelectedRadioButton = FormaGeometricaEnum.Tondo;
+            if (sender == rdbQuadro) SelectedRadioButton = FormaGeometricaEnum.Piatto;
+            if (sender == rdbTubo) SelectedRadioButton = FormaGeometricaEnum.Tubo;
         }
     }
 }

@@ -1,4 +1,5 @@
 using ValtaVio.Talbetro;
+using ValtaVio;
 using ValtaVio.Tabelle;
 using System.Collections.Generic;
 

@@ -1,0 +1,9 @@
+namespace Bralarex.Talbetro.Data
+{
+    /// <summary>
+    /// Riga dei risultati del preventivo.
+    /// </summary>
+    public class ModelRisultato
+    {
+    }
+}

@@ -146,6 +146,11 @@ namespace Talbetro
                 
                 CreaRibbonConWizardP22(RibbonTab5, TipoPreventivoTalbetro.CABLAGGIO);
 
+                // When the saved language is already the current one, no switch reaches Traduci,
+                // so the labels and the tab headers that FunzioneDiSelezioneRibbon reads are set
+                // here.
+                this.Traduci();
+
             }
             catch (Exception ex)
             {
@@ -193,6 +198,7 @@ namespace Talbetro
             this.RibbonTab1.Header = Bralarex.Risorse.Vocabolario.metal_structural_work_light;
             this.RibbonTab2.Header = Bralarex.Risorse.Vocabolario.metal_structural_work_heavy;
             this.RibbonTab3.Header = Bralarex.Risorse.Vocabolario.milling;
+            this.RibbonTab5.Header = Bralarex.Risorse.Vocabolario.Wiring;
 
             // TEXT IDentifier
             this.RibbonButtonConfiguration.Label = Bralarex.Risorse.Vocabolario.Configuration;

@@ -104,7 +104,7 @@ namespace Talbetro
 
                 // Each folder level is created in turn under the common application data folder,
                 // which all users of the machine share.
-                pth = System.IO.Path.Combine(pth, "Contoso");
+                pth = System.IO.Path.Combine(pth, "Bralarex");
                 if (!Directory.Exists(pth))
                 {
                     System.IO.Directory.CreateDirectory(pth);

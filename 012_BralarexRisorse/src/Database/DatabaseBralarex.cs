@@ -13,9 +13,6 @@ namespace Bralarex.Database
         private string sProvider = "System.Data.SqlClient";
         private string sStringaConnessione = "";
 
-        public string Provider { get { return sProvider; } set { sProvider = value; } }
-        public string StringaConnessione { get { return sStringaConnessione; } set { sStringaConnessione = value; } }
-
         public DatabaseBralarex(string provider, string stringaConnessione)
         {
             sProvider = provider;

@@ -750,6 +750,7 @@ namespace Talbetro
                     if (testoXml != null)
                     {
                         File.WriteAllText(filePath, testoXml);
+                        myWizardP22.fileName = filePath;
                     }
                     // Success is judged only by the file existing after the write.
                     if (File.Exists(filePath))
@@ -811,6 +812,7 @@ namespace Talbetro
                         if (testoXml != null)
                         {
                             File.WriteAllText(filePath, testoXml);
+                            myWizardP22.fileName = filePath;
 
                         }
                         if (File.Exists(filePath))

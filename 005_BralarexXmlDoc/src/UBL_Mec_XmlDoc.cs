@@ -838,6 +838,10 @@ namespace Bralarex.XmlDoc
                     x.WriteString(Cost.ToString().Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
+                    x.WriteStartElement("bralarex", "SpecificWeight", "urn:bralarex");
+                    x.WriteString(SpecificWeight.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteEndElement();
+
                     if (famiglia != null)
                     {
                        // The family fragment is inserted raw inside Material and does not reuse

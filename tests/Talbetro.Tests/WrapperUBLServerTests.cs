@@ -16,9 +16,10 @@ namespace Talbetro.Tests
             p.QtaOrdinata = 12.5;
             p.DataCreazione = 20261214;
             p.PrezzoLordo = 345.5;
-            ComponenteP22 riga = new ComponenteP22 { Qty = 2, DimX = 100, DimY = 50, DimZ = 3, NumeroPieghe = 4 };
+            ComponenteP22 riga = new ComponenteP22 { Qty = 2, DimX = 100, DimY = 50, DimZ = 3, NumeroPieghe = 4, Sfrido = 10 };
             riga.MaterialeDettagli.Codice = 7;
             riga.MaterialeDettagli.Costo = 1.5;
+            riga.MaterialeDettagli.PesoSpecifico = 7.85;
             p.distintaBase.Add(riga);
             LavorazioneP22 fase = new LavorazioneP22 { Codice = 3, Descrizione = "Laser", DescrizioneDefault = "LaserCutting" };
             fase.RecordP22_Lavorazione_Morfo.UM.Codice = "NR";
@@ -58,6 +59,9 @@ namespace Talbetro.Tests
             ComponenteP22 riga = Assert.Single(letto.distintaBase);
             Assert.Equal(7, riga.MaterialeDettagli.Codice);
             Assert.Equal(100, riga.DimX);
+            Assert.Equal(7.85, riga.MaterialeDettagli.PesoSpecifico);
+            Assert.Equal(10, riga.Sfrido);
+            Assert.Equal(Preventivo(tipo).distintaBase[0].PesoLordo, riga.PesoLordo, 6);
             // bends are written for light carpentry only
             Assert.Equal(piegheRilette, riga.NumeroPieghe);
             LavorazioneP22 fase = Assert.Single(letto.ciclo);

@@ -916,6 +916,20 @@ namespace ControlliMekerp
                                             {
                                             }
                                         }
+                                        // sfrido
+                                        if (node3.Name == "bralarex:Waste")
+                                        {
+                                            try
+                                            {
+                                                valoreCaricato = "";
+                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                comp.Sfrido = Convert.ToDouble(valoreCaricato);
+
+                                            }
+                                            catch (Exception)
+                                            {
+                                            }
+                                        }
                                         if (node3.Name == "bralarex:Height")
                                         {
                                             try

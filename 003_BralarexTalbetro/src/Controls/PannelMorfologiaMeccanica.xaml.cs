@@ -262,13 +262,13 @@ namespace Bralarex.Talbetro.Controls
             this.labelSelezionaIlMateriale.Text = Bralarex.Risorse.Vocabolario.MaterialSelect;
             this.lblPesoSpecificoGenerale.Content = Bralarex.Risorse.Vocabolario.SpecificWeight;
             this.lblSfridoGenerale.Text = Bralarex.Risorse.Vocabolario.Waste + "(%)";
-            this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
 
             this.RiepilogoMateriale1.Traduci();
             if (this.listaMateriali != null)
             {
                 this.listaMateriali.Traduci();
             }
+            this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
         }
 
         public void CaricaFieXml()

@@ -303,10 +303,6 @@ namespace Bralarex.Talbetro.Controls
             {
                 this.lblSfridoGenerale.Text = Bralarex.Risorse.Vocabolario.Waste + "(%)";
             }
-            if (txtPesoNetto != null)
-            {
-                this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
-            }
 
             if (this.RiepilogoMateriale1 != null)
             {
@@ -319,6 +315,7 @@ namespace Bralarex.Talbetro.Controls
 
             if (this.lblPesoNetto != null)
             {
+                this.lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
             }
 
             if (this.rdbQuadro != null)

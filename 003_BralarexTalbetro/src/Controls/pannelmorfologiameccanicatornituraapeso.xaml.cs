@@ -328,12 +328,12 @@ namespace Bralarex.Talbetro.Controls
             labelSelezionaIlMateriale.Text = Bralarex.Risorse.Vocabolario.MaterialSelect;
             lblPesoSpecificoGenerale.Content = Bralarex.Risorse.Vocabolario.SpecificWeight;
             lblSfridoGenerale.Text = Bralarex.Risorse.Vocabolario.Waste + "(%)";
-            lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet + "(" + Bralarex.Risorse.Vocabolario.Kilogram + ")";
             RiepilogoMateriale1.Traduci();
             if (listaMateriali != null)
             {
                 listaMateriali.Traduci();
             }
+            lblPesoNetto.Text = Bralarex.Risorse.Vocabolario.weightNet;
             rdbQuadro.Content = Bralarex.Risorse.Vocabolario.square + '/' + Bralarex.Risorse.Vocabolario.Lamiera;
             rdbTondo.Content = Bralarex.Risorse.Vocabolario.cylinder;
             rdbTubo.Content = Bralarex.Risorse.Vocabolario.tube;

@@ -584,6 +584,7 @@ namespace Bralarex.Talbetro.Controls
                             bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/tubo02Lungh.png", UriKind.RelativeOrAbsolute);
                             break;
                         default:
+                            bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/trasparente.png", UriKind.RelativeOrAbsolute);
                             break;
                     }
                     break;
@@ -597,6 +598,7 @@ namespace Bralarex.Talbetro.Controls
                             bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/tubo02DiaMax.png", UriKind.RelativeOrAbsolute);
                             break;
                         default:
+                            bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/trasparente.png", UriKind.RelativeOrAbsolute);
                             break;
                     }
                     break;
@@ -607,6 +609,7 @@ namespace Bralarex.Talbetro.Controls
                             bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/tubo02DiaMin.png", UriKind.RelativeOrAbsolute);
                             break;
                         default:
+                            bi2.UriSource = new Uri("/Bralarex.Talbetro.Controls;component/images/trasparente.png", UriKind.RelativeOrAbsolute);
                             break;
                     }
                     break;

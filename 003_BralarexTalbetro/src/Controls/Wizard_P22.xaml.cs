@@ -976,6 +976,9 @@ namespace Bralarex.Talbetro.Controls
 
                 PaginaCiclo.PreviousPage = PaginaDistintaBaseCablaggio;
             }
+            // Every type's cycle page leads to the result page.
+            PaginaCiclo.NextPage = LastPage;
+            LastPage.PreviousPage = PaginaCiclo;
 
 
             // With no type, every optional page is hidden, including the cycle.

@@ -993,6 +993,11 @@ namespace Bralarex.Talbetro.Controls
                 PaginaDistintaBaseCablaggio.Visibility = Visibility.Collapsed;
                 PaginaDatiAggiuntiviTornituraAPeso.Visibility = Visibility.Collapsed;
             }
+            // A page of another type is now hidden, so the wizard starts again from the intro.
+            if (myWizard.CurrentPage.Visibility == Visibility.Collapsed)
+            {
+                myWizard.CurrentPage = IntroPage;
+            }
 
 
             GrigliaDistintaBase.Impostazioni();

@@ -2477,9 +2477,24 @@ namespace Bralarex.Talbetro.Controls
             {
                 return;
             }
+            char carDecimale = ',';
+            System.Globalization.CultureInfo ciTemp = new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentCulture.Name);
+            System.Globalization.NumberFormatInfo nfi = ciTemp.NumberFormat;
+            char carDecimaleConvertitore = Convert.ToChar(nfi.NumberDecimalSeparator);
 
             foreach (System.Xml.XmlNode node in root.ChildNodes)
             {
+                if (node.Name == "DecimalSeparator")
+                {
+                    try
+                    {
+                        carDecimale = Convert.ToChar(node.Attributes["value"].Value);
+                    }
+                    catch
+                    {
+                        carDecimale = ',';
+                    }
+                }
                 if (node.Name == "ProcessHourlyCost")
                 {
                     foreach (System.Xml.XmlNode nodeProcessHourlyCost in node.ChildNodes)
@@ -2492,15 +2507,14 @@ namespace Bralarex.Talbetro.Controls
                                 {
                                     if (lav.Codice == 4)
                                     {
-                                        // Unlike LeggiFileDBXml, this method does no separator
-                                        // substitution. The hourly cost is parsed as written with
-                                        // the current culture. If it does not parse, the empty
+                                        // As in LeggiFileDBXml, the file's separator is swapped for
+                                        // the current culture's. If it does not parse, the empty
                                         // catch leaves the rows with the cost read earlier.
-                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                     }
                                     if (lav.Codice == 13)
                                     {
-                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                     }
                                 }
                                 // The scan stops as soon as both the welding and the tack-welding
@@ -2523,11 +2537,11 @@ namespace Bralarex.Talbetro.Controls
                                 {
                                     if (lav.Codice == 3)
                                     {
-                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                     }
                                     if (lav.Codice == 12)
                                     {
-                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                     }
                                 }
                                 trovatoStaff = true;
@@ -2555,11 +2569,11 @@ namespace Bralarex.Talbetro.Controls
                                     {
                                         if (lav.Codice == 4)
                                         {
-                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         }
                                         if (lav.Codice == 13)
                                         {
-                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         }
                                     }
                                     break;
@@ -2584,11 +2598,11 @@ namespace Bralarex.Talbetro.Controls
                                     {
                                         if (lav.Codice == 3)
                                         {
-                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         }
                                         if (lav.Codice == 12)
                                         {
-                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         }
                                     }
                                     break;
@@ -2659,9 +2673,24 @@ namespace Bralarex.Talbetro.Controls
             {
                 return;
             }
+            char carDecimale = ',';
+            System.Globalization.CultureInfo ciTemp = new System.Globalization.CultureInfo(System.Globalization.CultureInfo.CurrentCulture.Name);
+            System.Globalization.NumberFormatInfo nfi = ciTemp.NumberFormat;
+            char carDecimaleConvertitore = Convert.ToChar(nfi.NumberDecimalSeparator);
 
             foreach (System.Xml.XmlNode node in root.ChildNodes)
             {
+                if (node.Name == "DecimalSeparator")
+                {
+                    try
+                    {
+                        carDecimale = Convert.ToChar(node.Attributes["value"].Value);
+                    }
+                    catch
+                    {
+                        carDecimale = ',';
+                    }
+                }
                 if (node.Name == "ProcessHourlyCost")
                 {
                     foreach (System.Xml.XmlNode nodeProcessHourlyCost in node.ChildNodes)
@@ -2674,7 +2703,7 @@ namespace Bralarex.Talbetro.Controls
                                 {
                                     if (lav.Codice == 1)
                                     {
-                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                        lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                     }
                                 }
                                 trovato = true;
@@ -2698,7 +2727,7 @@ namespace Bralarex.Talbetro.Controls
                                     {
                                         if (lav.Codice == 1)
                                         {
-                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim());
+                                            lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         }
                                     }
                                     break;

@@ -401,8 +401,9 @@ namespace Bralarex.Talbetro.Controls
             Observable_listaTorni.Add(torno);
 
             // Observable_ciclo is still null here, so every per-process block of the file throws
-            // inside its empty catch and is skipped. Only DecimalSeparator and the Markups section
-            // take effect now. ImpostaDati reads the file again after the cycle rows exist.
+            // inside its empty catch and is skipped. Only DecimalSeparator, the lathe costs and the
+            // Markups section take effect now. ImpostaDati reads the file again after the cycle
+            // rows exist.
             LeggiFileDBXml();
             //Precarica database
             P24Header1.txtQuantita.Text = "1";
@@ -2263,6 +2264,35 @@ namespace Bralarex.Talbetro.Controls
                                     if (lav.Codice == 16)
                                     {
                                         lav.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
+                                        break;
+                                    }
+                                }
+                            }
+                        }
+                        catch { }
+
+                        try
+                        {
+                            // The lathes 1 (CNC, 250) and 2 (CNC, 250, motorized) take the
+                            // configuration's hourly costs.
+                            if (nodeProcessHourlyCost.Attributes["name"].Value.ToString() == "LatheCNC250")
+                            {
+                                foreach (Tornio torno in Observable_listaTorni)
+                                {
+                                    if (torno.Codice == 1)
+                                    {
+                                        torno.CostoOrario = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
+                                        break;
+                                    }
+                                }
+                            }
+                            if (nodeProcessHourlyCost.Attributes["name"].Value.ToString() == "LatheCNC250Motorized")
+                            {
+                                foreach (Tornio torno in Observable_listaTorni)
+                                {
+                                    if (torno.Codice == 2)
+                                    {
+                                        torno.CostoOrario = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
                                         break;
                                     }
                                 }

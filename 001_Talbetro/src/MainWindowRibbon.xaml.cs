@@ -191,10 +191,13 @@ namespace Talbetro
             this.SaveMenuItem.Header = Bralarex.Risorse.Vocabolario.Save;
             this.SaveAsMenuItem.Header = Bralarex.Risorse.Vocabolario.SaveAs;
             this.PrintMenuItem.Header = Bralarex.Risorse.Vocabolario.Print;
+            this.ExitMenuItem.Header = Bralarex.Risorse.Vocabolario.Close;
           
             this.OpenButton.Label = Bralarex.Risorse.Vocabolario.Open;
+            this.ExitButton.Label = Bralarex.Risorse.Vocabolario.Close;
 
             this.RibbonTabAccount.Header = Bralarex.Risorse.Vocabolario.Information;
+            this.RibbonTab0.Header = Bralarex.Risorse.Vocabolario.General;
             this.RibbonTab1.Header = Bralarex.Risorse.Vocabolario.metal_structural_work_light;
             this.RibbonTab2.Header = Bralarex.Risorse.Vocabolario.metal_structural_work_heavy;
             this.RibbonTab3.Header = Bralarex.Risorse.Vocabolario.milling;
@@ -203,6 +206,7 @@ namespace Talbetro
             // TEXT IDentifier
             this.RibbonButtonConfiguration.Label = Bralarex.Risorse.Vocabolario.Configuration;
             this.RibbonButtonLicenza.Label = Bralarex.Risorse.Vocabolario.LicenseKey;
+            this.RibbonButtonAbout.Label = Bralarex.Risorse.Vocabolario.About;
             this.RibbonButtonAccount.Label = Bralarex.Risorse.Vocabolario.User;
             this.RibbonButtonCalc.Label = Bralarex.Risorse.Vocabolario.Calculator;
             this.RibbonButtonSuggestion.Label = Bralarex.Risorse.Vocabolario.Suggestions;

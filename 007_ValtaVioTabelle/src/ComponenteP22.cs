@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace ValtaVio.Tabelle
 {
@@ -7,20 +8,36 @@ namespace ValtaVio.Tabelle
     /// larghezza, DimZ spessore), sfrido %, pieghe e sviluppo del taglio laser. Una riga con
     /// DiametroMax e' una barra tonda lunga DimX, le altre sono piastre DimX x DimY x DimZ.
     /// </summary>
-    public class ComponenteP22
+    public class ComponenteP22 : INotifyPropertyChanged
     {
         public SottoFamiglieMateriali _ListaMaterialiDettagli;
 
-        public RecordMaterialeDettagli MaterialeDettagli { get; set; }
+        private RecordMaterialeDettagli oMaterialeDettagli;
+        private double dQty = 0;
+        private double dDimX = 0;
+        private double dDimY = 0;
+        private double dDimZ = 0;
+        private double dDiametroMax = 0;
+        private double dSfrido = 0;
+        private int iNumeroPieghe = 0;
+        private double dSviluppoTaglioLaser = 0;
+
+        /// <summary>
+        /// La griglia della distinta rilegge le colonne che cambiano, anche area, peso e costo
+        /// quando cambia una misura da cui derivano.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public RecordMaterialeDettagli MaterialeDettagli { get { return oMaterialeDettagli; } set { oMaterialeDettagli = value; Notifica(nameof(MaterialeDettagli), nameof(PesoLordo), nameof(CostoMateriale)); } }
         public TipoPreventivoTalbetro tipoDistinta { get; set; }
-        public double Qty { get; set; }
-        public double DimX { get; set; }
-        public double DimY { get; set; }
-        public double DimZ { get; set; }
-        public double DiametroMax { get; set; }
-        public double Sfrido { get; set; }
-        public int NumeroPieghe { get; set; }
-        public double SviluppoTaglioLaser { get; set; }
+        public double Qty { get { return dQty; } set { dQty = value; Notifica(nameof(Qty), nameof(Area1), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public double DimX { get { return dDimX; } set { dDimX = value; Notifica(nameof(DimX), nameof(Area1), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public double DimY { get { return dDimY; } set { dDimY = value; Notifica(nameof(DimY), nameof(Area1), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public double DimZ { get { return dDimZ; } set { dDimZ = value; Notifica(nameof(DimZ), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public double DiametroMax { get { return dDiametroMax; } set { dDiametroMax = value; Notifica(nameof(DiametroMax), nameof(Area1), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public double Sfrido { get { return dSfrido; } set { dSfrido = value; Notifica(nameof(Sfrido), nameof(PesoLordo), nameof(CostoMateriale)); } }
+        public int NumeroPieghe { get { return iNumeroPieghe; } set { iNumeroPieghe = value; Notifica(nameof(NumeroPieghe)); } }
+        public double SviluppoTaglioLaser { get { return dSviluppoTaglioLaser; } set { dSviluppoTaglioLaser = value; Notifica(nameof(SviluppoTaglioLaser)); } }
 
         /// <summary>
         /// Peso lordo in kg della riga: volume (mm3 in dm3) per peso specifico (kg/dm3), piu' lo
@@ -68,6 +85,17 @@ namespace ValtaVio.Tabelle
             _ListaMaterialiDettagli = new SottoFamiglieMateriali();
             MaterialeDettagli = new RecordMaterialeDettagli();
             Qty = 1;
+        }
+
+        private void Notifica(params string[] proprieta)
+        {
+            if (PropertyChanged != null)
+            {
+                foreach (string nome in proprieta)
+                {
+                    PropertyChanged(this, new PropertyChangedEventArgs(nome));
+                }
+            }
         }
     }
 }

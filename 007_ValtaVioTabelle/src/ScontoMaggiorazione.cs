@@ -1,3 +1,5 @@
+using System.ComponentModel;
+
 namespace ValtaVio.Tabelle
 {
     public enum TipoScontoMaggiorazione
@@ -8,14 +10,34 @@ namespace ValtaVio.Tabelle
     /// <summary>
     /// Ricarica: percentuale applicata al valore iniziale
     /// </summary>
-    public class ScontoMaggiorazione
+    public class ScontoMaggiorazione : INotifyPropertyChanged
     {
-        public double valoreIniziale { get; set; }
-        public double percentuale { get; set; }
+        private double dValoreIniziale = 0;
+        private double dPercentuale = 0;
+
+        /// <summary>
+        /// La griglia delle ricariche rilegge il valore finale quando cambia il valore iniziale o
+        /// la percentuale.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public double valoreIniziale { get { return dValoreIniziale; } set { dValoreIniziale = value; Notifica(nameof(valoreIniziale), nameof(valoreFinale)); } }
+        public double percentuale { get { return dPercentuale; } set { dPercentuale = value; Notifica(nameof(percentuale), nameof(valoreFinale)); } }
         public TipoScontoMaggiorazione tipo { get; set; }
         /// <summary>
         /// Valore iniziale con la ricarica, valoreIniziale * (1 + percentuale / 100)
         /// </summary>
         public double valoreFinale { get { return valoreIniziale * (1 + percentuale / 100); } }
+
+        private void Notifica(params string[] proprieta)
+        {
+            if (PropertyChanged != null)
+            {
+                foreach (string nome in proprieta)
+                {
+                    PropertyChanged(this, new PropertyChangedEventArgs(nome));
+                }
+            }
+        }
     }
 }

@@ -1867,6 +1867,9 @@ namespace Bralarex.Talbetro.Controls
                     // The quotation keeps a list snapshot of the rows. Later edits to the
                     // collection reach it only through the next recalculation.
                     quotation.ciclo = Observable_ciclo.ToList();
+                    // The cycle rows raise no change notification, so the grid is redrawn to show
+                    // the costs just computed.
+                    GrigliaCiclo.GrigliaFasi1.Items.Refresh();
                 }//chiude if (Observable_ciclo != null)
 
             }//chiude if quotation

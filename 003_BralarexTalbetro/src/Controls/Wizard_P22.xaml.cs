@@ -1868,7 +1868,8 @@ namespace Bralarex.Talbetro.Controls
                     // collection reach it only through the next recalculation.
                     quotation.ciclo = Observable_ciclo.ToList();
                     // The cycle rows raise no change notification, so the grid is redrawn to show
-                    // the costs just computed.
+                    // the costs just computed, once a row still in edit is committed.
+                    GrigliaCiclo.GrigliaFasi1.CommitEdit(DataGridEditingUnit.Row, true);
                     GrigliaCiclo.GrigliaFasi1.Items.Refresh();
                 }//chiude if (Observable_ciclo != null)
 

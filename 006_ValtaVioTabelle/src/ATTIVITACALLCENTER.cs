@@ -7,6 +7,11 @@ namespace ValtaVio.Tabelle
 	/// </summary>
 	public class RecordAttivita: RecordCodiceIntero
 	{
+		private string sDescrizione2 = "";
+		private int iDitta = 0;
+
+		public string Descrizione2 { get { return sDescrizione2; } set { sDescrizione2 = value; } }
+		public int Ditta { get { return iDitta; } set { iDitta = value; } }
 	
 		public RecordAttivita()
 		{

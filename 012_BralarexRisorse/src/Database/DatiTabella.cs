@@ -28,6 +28,14 @@ namespace Bralarex.Database
         }
 
         /// <summary>
+        /// true se la tabella ha almeno una riga che soddisfa tutte le condizioni.
+        /// </summary>
+        public bool ControllaRecord(string[] condizioni)
+        {
+            return RicercaInt("SELECT COUNT(*) FROM " + sNomeTabella + " WHERE (" + string.Join(") AND (", condizioni) + ")") > 0;
+        }
+
+        /// <summary>
         /// Primo valore della prima riga come intero; 0 se nullo.
         /// </summary>
         public int RicercaInt(string sql)

@@ -35,6 +35,15 @@ namespace ValtaVio
         private int iCodice = 0;
 
         public int Codice { get { return iCodice; } set { iCodice = value; } }
+
+        public RecordCodiceIntero()
+        {
+        }
+
+        public RecordCodiceIntero(int codice)
+        {
+            iCodice = codice;
+        }
     }
 
     /// <summary>

@@ -1,6 +1,6 @@
 using System.Data.SqlClient;
 
-using ValtaVio.Database;
+using Bralarex.Database;
 
 namespace ValtaVio.Tabelle.Trasporti
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Data.SqlClient;
 
-using ValtaVio.Database;
+using Bralarex.Database;
 
 namespace ValtaVio.Tabelle.Trasporti
 {

@@ -12,5 +12,13 @@ namespace Bralarex.Database
         {
             return (valore ?? "").Replace("'", "''");
         }
+
+        /// <summary>
+        /// Il numero come testo SQL, col punto come separatore decimale.
+        /// </summary>
+        public static string DaVirgolaAPunto(double valore)
+        {
+            return valore.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

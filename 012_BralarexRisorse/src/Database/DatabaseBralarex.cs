@@ -6,7 +6,7 @@ namespace Bralarex.Database
 {
     /// <summary>
     /// Accesso al database tramite ADO.NET: il provider si sceglie col nome invariante
-    /// (DbProviderFactories), System.Data.SqlClient nel programma, SQLite nei test.
+    /// (DbProviderFactories) dato al costruttore, insieme alla stringa di connessione.
     /// </summary>
     public class DatabaseBralarex
     {

@@ -95,6 +95,27 @@ namespace Talbetro.Tests
         }
 
         [Fact]
+        public void Porto_CodiceEsistenteRifiutato_SuSqlite()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "porto_" + Guid.NewGuid().ToString("N") + ".db");
+            try
+            {
+                DatabaseBralarex db = new DatabaseBralarex("Mono.Data.Sqlite", "Data Source=" + file);
+                Assert.True(db.EseguiComandi(new[] { "CREATE TABLE PORTO (CODICE TEXT, DESCRIZIONE TEXT, UTENTE INTEGER, CONTA INTEGER)" }));
+
+                TabellaPorto porti = new TabellaPorto(db);
+                Assert.Equal(1, porti.Insert(new RecordPorto { Codice = "01", Descrizione = "Franco" }).Contatore);
+                Assert.Equal(2, porti.Insert(new RecordPorto { Codice = "02", Descrizione = "Assegnato" }).Contatore);
+                Assert.Null(porti.Insert(new RecordPorto { Codice = "01", Descrizione = "Doppione" }));
+                Assert.Equal(2, porti.DatiTabella.RicercaInt("SELECT COUNT(*) FROM PORTO"));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void Catalogo_MaterialiETorni()
         {
             SottoFamiglieMateriali materiali = new SottoFamiglieMateriali();

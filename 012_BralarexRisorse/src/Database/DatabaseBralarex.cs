@@ -10,7 +10,7 @@ namespace Bralarex.Database
     /// </summary>
     public class DatabaseBralarex
     {
-        private string sProvider = "System.Data.SqlClient";
+        private string sProvider = "";
         private string sStringaConnessione = "";
 
         public DatabaseBralarex(string provider, string stringaConnessione)

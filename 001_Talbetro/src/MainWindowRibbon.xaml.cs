@@ -486,6 +486,10 @@ namespace Talbetro
 
             // prendiamo il nodo documento
             XmlElement root = xmldoc.DocumentElement;
+            if (root == null)
+            {
+                return;
+            }
             foreach (XmlNode node in root.ChildNodes)
             {
                 if (node.Name == "Language")
@@ -856,21 +860,21 @@ namespace Talbetro
                     string dirDocs = Path.Combine(dirBralarex, "Docs");
                     string htmlTemplate = Path.Combine(dirDocs, "p23_v2_0.xslt");
 
-                    // The template is copied from the install's Data\Docs only on the first print.
-                    // After that the copy under Documents is used, so edits to it persist.
-                    if (!File.Exists(htmlTemplate))
-                    {
-                        string origine_dirData = Path.Combine(this.dirPath, "Data");
-                        string origine_dirDocs = Path.Combine(origine_dirData, "Docs");
-                        string origine_htmlTemplate = Path.Combine(origine_dirDocs, "p23_v2_0.xslt");
-                        System.IO.File.Copy(origine_htmlTemplate, htmlTemplate);
-                    }
-
-                    System.Xml.Xsl.XslCompiledTransform xslt = new System.Xml.Xsl.XslCompiledTransform();
-                    xslt.Load(htmlTemplate);
-
                     try
                     {
+                        // The template is copied from the install's Data\Docs only on the first print.
+                        // After that the copy under Documents is used, so edits to it persist.
+                        if (!File.Exists(htmlTemplate))
+                        {
+                            string origine_dirData = Path.Combine(this.dirPath, "Data");
+                            string origine_dirDocs = Path.Combine(origine_dirData, "Docs");
+                            string origine_htmlTemplate = Path.Combine(origine_dirDocs, "p23_v2_0.xslt");
+                            System.IO.File.Copy(origine_htmlTemplate, htmlTemplate);
+                        }
+
+                        System.Xml.Xsl.XslCompiledTransform xslt = new System.Xml.Xsl.XslCompiledTransform();
+                        xslt.Load(htmlTemplate);
+
                         string filePath = myWizardP22.fileName;
                         if (filePath.Trim().Length == 0)
                         {

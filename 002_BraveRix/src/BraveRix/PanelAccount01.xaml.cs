@@ -132,9 +132,9 @@ namespace BraveRix
             writer.WriteStartElement("Configuration");
             writer.WriteStartElement("Language");
             writer.WriteStartAttribute("value");
-            // The culture name of the UI thread is stored, e.g. "en-US", not the list item;
-            // LeggiFileConfigXml maps it back to a list name.
-            Stringa = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
+            // The culture code of the selected list item is stored, e.g. "en-US", or the UI thread's
+            // culture when nothing is selected; LeggiFileConfigXml maps it back to a list name.
+            Stringa = CodiceLinguaSelezionata();
             writer.WriteString(Stringa);
             writer.WriteEndAttribute();
             writer.WriteEndElement();
@@ -309,6 +309,23 @@ namespace BraveRix
                     }
                
 
+            }
+        }
+
+        private string CodiceLinguaSelezionata()
+        {
+            string scelta = SiteFilterComboBoxLingue1.SelectedItem as string;
+            if (scelta == null) { return System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(); }
+            if (scelta == LinguaNelConfigDescri && LinguaNelConfigCodice != "") { return LinguaNelConfigCodice; }
+            switch (scelta)
+            {
+                case "Spanish": return "es-ES";
+                case "French": return "fr-FR";
+                case "German": return "de-DE";
+                case "Swedish": return "sv-SE";
+                case "English": return "en-US";
+                case "Romanian": return "ro-RO";
+                default: return "it-IT";
             }
         }
 

@@ -361,7 +361,7 @@ namespace ControlliMekerp
 
                                 valoreCaricato = "";
                                 valoreCaricato = node1.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                record.QtaOrdinata = Convert.ToDouble(valoreCaricato);
+                                record.QtaOrdinata = Convert.ToDouble(valoreCaricato, nfi);
                             }
                             catch (Exception)
                             {
@@ -426,7 +426,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                record.lunghezzaSaldatura = Convert.ToDouble(valoreCaricato);
+                                                record.lunghezzaSaldatura = Convert.ToDouble(valoreCaricato, nfi);
                                             }
                                             catch (Exception)
                                             {
@@ -441,7 +441,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                record.spessoreSaldatura = Convert.ToDouble(valoreCaricato);
+                                                record.spessoreSaldatura = Convert.ToDouble(valoreCaricato, nfi);
                                             }
                                             catch (Exception)
                                             {
@@ -598,7 +598,7 @@ namespace ControlliMekerp
                             {
                                 valoreCaricato = "";
                                 valoreCaricato = node1.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                record.sfridoGenerale = Convert.ToDouble(valoreCaricato);
+                                record.sfridoGenerale = Convert.ToDouble(valoreCaricato, nfi);
                             }
                             catch (Exception)
                             {
@@ -647,7 +647,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                record.RecordArticolo2.PesoNetto = Convert.ToDouble(valoreCaricato);
+                                                record.RecordArticolo2.PesoNetto = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -661,7 +661,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                record.RecordArticolo2.PesoLordo = Convert.ToDouble(valoreCaricato);
+                                                record.RecordArticolo2.PesoLordo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -712,7 +712,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                rigaMatPreventivo.Costo = Convert.ToDouble(valoreCaricato);
+                                                rigaMatPreventivo.Costo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -726,7 +726,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                rigaMatPreventivo.PesoSpecifico = Convert.ToDouble(valoreCaricato);
+                                                rigaMatPreventivo.PesoSpecifico = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -846,7 +846,7 @@ namespace ControlliMekerp
                                                     {
                                                         valoreCaricato = "";
                                                         valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                        comp.MaterialeDettagli.Costo = Convert.ToDouble(valoreCaricato);
+                                                        comp.MaterialeDettagli.Costo = Convert.ToDouble(valoreCaricato, nfi);
 
                                                     }
                                                     catch (Exception)
@@ -860,7 +860,7 @@ namespace ControlliMekerp
                                                     {
                                                         valoreCaricato = "";
                                                         valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                        comp.MaterialeDettagli.PesoSpecifico = Convert.ToDouble(valoreCaricato);
+                                                        comp.MaterialeDettagli.PesoSpecifico = Convert.ToDouble(valoreCaricato, nfi);
 
                                                     }
                                                     catch (Exception)
@@ -909,7 +909,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                comp.Qty = Convert.ToDouble(valoreCaricato);
+                                                comp.Qty = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -923,7 +923,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                comp.Sfrido = Convert.ToDouble(valoreCaricato);
+                                                comp.Sfrido = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -936,7 +936,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                comp.DimX = Convert.ToDouble(valoreCaricato);
+                                                comp.DimX = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -949,7 +949,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                comp.DimY = Convert.ToDouble(valoreCaricato);
+                                                comp.DimY = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -962,7 +962,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                comp.DimZ = Convert.ToDouble(valoreCaricato);
+                                                comp.DimZ = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -998,7 +998,7 @@ namespace ControlliMekerp
                                                         {
                                                             valoreCaricato = "";
                                                             valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                            comp.SviluppoTaglioLaser = Convert.ToDouble(valoreCaricato);
+                                                            comp.SviluppoTaglioLaser = Convert.ToDouble(valoreCaricato, nfi);
 
                                                         }
                                                         catch (Exception)
@@ -1192,7 +1192,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                   task.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(valoreCaricato);
+                                                   task.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -1206,7 +1206,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                task.Output1 = Convert.ToDouble(valoreCaricato);
+                                                task.Output1 = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -1220,7 +1220,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                task.Output2 = Convert.ToDouble(valoreCaricato);
+                                                task.Output2 = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -1234,7 +1234,7 @@ namespace ControlliMekerp
                                             {
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
-                                                task.RecordP22_Lavorazione_Morfo.CostoStandard = Convert.ToDouble(valoreCaricato);
+                                                task.RecordP22_Lavorazione_Morfo.CostoStandard = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)
@@ -1242,17 +1242,17 @@ namespace ControlliMekerp
                                             }
                                         }
 
-                                        // definizione costo stand modif
-                                        if (task.RecordP22_Lavorazione_Value.Codice==0 && task.RecordP22_Lavorazione_Morfo.Codice>0 && task.RecordP22_Lavorazione_Morfo.UM.Codice.Trim().Length>0)
-                                        {
-                                            task.CostoStandardModificabile = true;
-                                        }
-                                        else
-                                        {
-                                            task.CostoStandardModificabile=false;
-                                            task.Output1 = 0;
-                                            task.Output2 = 0;
-                                        }
+                                    }
+                                    // definizione costo stand modif
+                                    if (task.RecordP22_Lavorazione_Value.Codice==0 && task.RecordP22_Lavorazione_Morfo.Codice>0 && task.RecordP22_Lavorazione_Morfo.UM.Codice.Trim().Length>0)
+                                    {
+                                        task.CostoStandardModificabile = true;
+                                    }
+                                    else
+                                    {
+                                        task.CostoStandardModificabile=false;
+                                        task.Output1 = 0;
+                                        task.Output2 = 0;
                                     }
                                     record.ciclo.Add(task);
 
@@ -1289,7 +1289,7 @@ namespace ControlliMekerp
 
                                                 valoreCaricato = "";
                                                 valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);;
-                                                record.PrezzoLordo = Convert.ToDouble(valoreCaricato);
+                                                record.PrezzoLordo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
                                             catch (Exception)

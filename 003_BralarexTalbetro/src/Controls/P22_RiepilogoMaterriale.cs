@@ -105,7 +105,8 @@ namespace Bralarex.Talbetro.Controls
         {
             double ricarica = 0;
             if (this.txtRicarica.Text.Trim().Length > 0)
-                ricarica = Convert.ToDouble(this.txtRicarica.Text.Trim());
+                if (!double.TryParse(this.txtRicarica.Text.Trim(), out ricarica))
+                    return;
             this.myRicarica = ricarica;
             this.lblRicaricaMaterialeValore.Content = myRicarica.ToString();
             // The markup event fires only while the text box is visible, so a hidden box updates

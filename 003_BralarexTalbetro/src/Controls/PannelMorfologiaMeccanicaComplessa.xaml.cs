@@ -386,7 +386,7 @@ namespace Bralarex.Talbetro.Controls
             // culture.
             if (this.txtSfrido.Text.Trim().Count() > 0)
             {
-                numero = Convert.ToDouble(this.txtSfrido.Text.Trim());
+                double.TryParse(this.txtSfrido.Text.Trim(), out numero);
             }
 
             this.mySfrido2 = numero;
@@ -405,7 +405,7 @@ namespace Bralarex.Talbetro.Controls
             // Blank text counts as a net weight of 0, as for the waste field.
             if (this.txtPesoNetto.Text.Trim().Count() > 0)
             {
-                numero = Convert.ToDouble(this.txtPesoNetto.Text.Trim());
+                double.TryParse(this.txtPesoNetto.Text.Trim(), out numero);
             }
 
             this.myPesoNetto = numero;

@@ -643,7 +643,7 @@ namespace Bralarex.Talbetro.Repository
             t.Riga = i;
             t.InputFloat1 = spessori_ammessi[1];
             t.InputStringa2 = "TIG";
-            t.Output1 = 0.000015;
+            t.Output1 = 0.00015;
             t.Output2 = 0.25;
             Valori1.Add(t);
 

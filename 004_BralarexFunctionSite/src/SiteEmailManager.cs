@@ -23,7 +23,7 @@ namespace Bralarex.Function.Site
                 "<p><a href=\"" + verifyUrlHtml + "\" target=\"_blank\">" + verifyUrlHtml + "</a></p>" +
                 "<div>Best regards,</div><div>" + nomeSitoHtml + "</div>" +
                 "<p>Do not forward this email. The verify link is private.</p></body></html>";
-            if (cultura.Substring(0, 2) == "it")
+            if (cultura.StartsWith("it", StringComparison.Ordinal))
             {
                 myMessage.Subject = "Per piacere verifica IL tuo indirizzo email - " + nomeSito;
                 myMessage.Body =
@@ -52,7 +52,7 @@ namespace Bralarex.Function.Site
                 "<p><a href=\"" + verifyUrlHtml + "\" target=\"_blank\">" + verifyUrlHtml + "</a></p>" +
                 "<div>Best regards,</div><div>" + nomeSitoHtml + "</div>" +
                 "<p>Do not forward this email. The verify link is private.</p></body></html>";
-            if (cultura.Substring(0, 2) == "it")
+            if (cultura.StartsWith("it", StringComparison.Ordinal))
             {
                 myMessage.Subject = "Token reimpostazione password - " + nomeSito;
                 myMessage.Body =
@@ -78,7 +78,7 @@ namespace Bralarex.Function.Site
                 "<div>Best regards,</div>" + WebUtility.HtmlEncode(nomeSito) + "</body></html>";
             if (cultura.Trim().Length > 0)
             {
-                if (cultura.Substring(0, 2) == "it")
+                if (cultura.StartsWith("it", StringComparison.Ordinal))
                 {
 
                 }
@@ -180,7 +180,7 @@ namespace Bralarex.Function.Site
                 "<p><a href=\"" + verifyUrlHtml + "\" target=\"_blank\">" + verifyUrlHtml + "</a></p>" +
                 "<div>Best regards,</div><div>" + nomeSitoHtml + "</div>" +
                 "<p>Do not forward this email. The verify link is private.</p></body></html>";
-            if (cultura.Substring(0, 2) == "it")
+            if (cultura.StartsWith("it", StringComparison.Ordinal))
             {
                 myMessage.Subject = "Ti suggerisco di usare " + nomeSito;
                 myMessage.Body =

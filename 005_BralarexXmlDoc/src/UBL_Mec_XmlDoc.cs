@@ -262,7 +262,7 @@ namespace Bralarex.XmlDoc
                     x.WriteStartElement("bralarex", "Costo", "urn:bralarex");
                     // The culture's decimal separator is turned into a dot, so that for example
                     // "12,5" under a comma culture becomes "12.5".
-                    x.WriteString(Cost.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(Cost.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     // The share is written only when both values are positive. This avoids
@@ -278,7 +278,7 @@ namespace Bralarex.XmlDoc
                         Incidenza = Math.Round((Cost * 100) / Totale, 1);
 
                         x.WriteStartElement("bralarex", "IncidenzaCosto", "urn:bralarex");
-                        x.WriteString(Incidenza.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                        x.WriteString(Incidenza.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                         x.WriteEndElement();
                     }
 
@@ -490,31 +490,31 @@ namespace Bralarex.XmlDoc
                     x.WriteStartElement("bralarex", "HourlyCost", "urn:bralarex");
                     // Each cost and time value has the culture's decimal separator replaced with a
                     // dot, as in the summary items.
-                    x.WriteString(HourlyCost.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(HourlyCost.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "TimeProcessing", "urn:bralarex");
-                    x.WriteString(TimeProcessing.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(TimeProcessing.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "CostProcessing", "urn:bralarex");
-                    x.WriteString(CostProcessing.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(CostProcessing.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "TimeSetUp", "urn:bralarex");
-                    x.WriteString(TimeSetUp.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(TimeSetUp.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "CostSetUp", "urn:bralarex");
-                    x.WriteString(CostSetUp.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(CostSetUp.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "CostAddedProcessing", "urn:bralarex");
-                    x.WriteString(CostAddedProcessing.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(CostAddedProcessing.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "TotalCostProcess", "urn:bralarex");
-                    x.WriteString(TotalCostProcess.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(TotalCostProcess.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteEndElement();
@@ -835,11 +835,11 @@ namespace Bralarex.XmlDoc
                     //i costi vnano passati in stringa perche cpotrebbbero essere zero
                     x.WriteStartElement("bralarex", "Cost", "urn:bralarex");
                     // Cost is always written, including zero, with a dot as the decimal separator.
-                    x.WriteString(Cost.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(Cost.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     x.WriteStartElement("bralarex", "SpecificWeight", "urn:bralarex");
-                    x.WriteString(SpecificWeight.ToString().Replace(nfi.NumberDecimalSeparator, "."));
+                    x.WriteString(SpecificWeight.ToString(nfi).Replace(nfi.NumberDecimalSeparator, "."));
                     x.WriteEndElement();
 
                     if (famiglia != null)

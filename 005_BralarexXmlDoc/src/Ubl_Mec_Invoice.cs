@@ -100,9 +100,12 @@ namespace Bralarex.XmlDoc
                     writer.WriteString(Note);
                     writer.WriteEndElement();
                     //Optional tax point date (YYYY-MM-DD)
-                    writer.WriteStartElement("cbc", "TaxPointDate", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
-                    writer.WriteString(TaxPointDate);
-                    writer.WriteEndElement();
+                    if (!string.IsNullOrEmpty(TaxPointDate))
+                    {
+                        writer.WriteStartElement("cbc", "TaxPointDate", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
+                        writer.WriteString(TaxPointDate);
+                        writer.WriteEndElement();
+                    }
                     //Mandatory Invoice currency code, code="EUR"
                     writer.WriteStartElement("cbc", "DocumentCurrencyCode", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
                     writer.WriteString(DocumentCurrencyCode);

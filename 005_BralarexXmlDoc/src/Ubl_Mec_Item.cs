@@ -77,7 +77,7 @@ namespace Bralarex.XmlDoc
                     writer.WriteEndElement();
                     writer.WriteStartElement("cbc", "PackQuantityType", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
                     // Quantity is written under the element named PackQuantityType.
-                    writer.WriteString(Quantity.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString(Quantity.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
 
                     writer.WriteStartElement("cbc", "PackSizeNumericType", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");

@@ -49,7 +49,7 @@ namespace Bralarex.XmlDoc
                     // in raw in that order.
                     writer.WriteStartElement("cac", "LineItem", "urn:oasis:names:specification:ubl:schema:xsd:CommonAggregateComponents-2");
                     writer.WriteStartElement("cbc", "Quantity", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
-                    writer.WriteString(Quantity.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString(Quantity.ToString(culture).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
                     // The children come back as strings with no declaration or prefix
                     // declarations, so WriteRaw embeds them without a check.

@@ -39,7 +39,7 @@ namespace Bralarex.XmlDoc
                     writer.WriteStartElement("cbc", "PriceAmount", "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2");
                     // PriceAmount is already text, so only the separator swap is applied, with no
                     // number parsing. For example, "12,50" under it-IT becomes "12.50".
-                    writer.WriteString(PriceAmount.Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString((PriceAmount ?? string.Empty).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
                     writer.WriteEndElement();
                 }

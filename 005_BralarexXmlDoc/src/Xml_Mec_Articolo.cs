@@ -60,15 +60,15 @@ namespace Bralarex.XmlDoc
                 {
                     writer.WriteStartElement("bralarex", "Item", "urn:bralarex");
                     writer.WriteStartElement("bralarex", "NetWeight", "urn:bralarex");
-                    // Double.ToString uses the current culture, so the swap works only when that
-                    // culture matches NazioneLingua. For example, 1,5 under it-IT gives 1.5.
-                    writer.WriteString(PesoNetto.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    // Double.ToString uses the NazioneLingua culture, so the swap always yields a
+                    // dot separator. For example, 1,5 under it-IT gives 1.5.
+                    writer.WriteString(PesoNetto.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement(); //NetWeight
                     writer.WriteStartElement("bralarex", "GrossWeight", "urn:bralarex");
-                    writer.WriteString(PesoLordo.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString(PesoLordo.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
                     writer.WriteStartElement("bralarex", "MaterialCost", "urn:bralarex");
-                    writer.WriteString(CostoMateriale.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString(CostoMateriale.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
 
                     writer.WriteEndElement();

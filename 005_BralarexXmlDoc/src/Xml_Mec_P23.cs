@@ -154,9 +154,9 @@ namespace Bralarex.XmlDoc
                     }
 
                     xtw.WriteStartElement("bralarex", "GeneralWaste", "urn:bralarex");
-                    // double.ToString follows the current culture, so 0.5 becomes "0,5" under an
-                    // Italian culture and "0.5" under en-US.
-                    xtw.WriteString(sfridoGenerale.ToString());
+                    // XmlConvert.ToString ignores the current culture, so 0.5 is always written
+                    // as "0.5".
+                    xtw.WriteString(XmlConvert.ToString(sfridoGenerale));
                     xtw.WriteEndElement();
 
                     if (distinta != null)

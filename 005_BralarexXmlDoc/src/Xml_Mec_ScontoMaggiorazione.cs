@@ -63,13 +63,13 @@ namespace Bralarex.XmlDoc
                     writer.WriteString(tipo);
                     writer.WriteEndElement();
                     writer.WriteStartElement("bralarex", "Percentage", "urn:bralarex");
-                    // Percentage gets no separator swap, so under a comma culture it keeps its
-                    // comma. For example, 12.5 is written as "12,5".
-                    writer.WriteString(percentuale.ToString());
+                    // Percentage is formatted with the invariant culture, so it always uses a
+                    // dot. For example, 12.5 is written as "12.5".
+                    writer.WriteString(percentuale.ToString(CultureInfo.InvariantCulture));
                     writer.WriteEndElement();
                     writer.WriteStartElement("bralarex", "Result", "urn:bralarex");
-                    // The swap works only when the current culture matches NazioneLingua.
-                    writer.WriteString(valoreFinale.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    // Formatting with the invariant culture gives a dot whatever the current culture.
+                    writer.WriteString(valoreFinale.ToString(CultureInfo.InvariantCulture).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
 
                     writer.WriteEndElement(); //DiscountSurcharge

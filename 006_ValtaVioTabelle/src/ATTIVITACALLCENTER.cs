@@ -87,6 +87,7 @@ namespace ValtaVio.Tabelle
 					RecordUnita.Descrizione = myRow["DESCRIZIONE"].ToString();
 					RecordUnita.Descrizione2 = myRow["DESCRIZIONEAGG"].ToString();
 					RecordUnita.Contatore = Convert.ToInt32(myRow["CONTA"]);
+					RecordUnita.Ditta = Convert.ToInt32(myRow["IDDITTA"]);
 					Add(RecordUnita);
 				}
 			}
@@ -110,6 +111,7 @@ namespace ValtaVio.Tabelle
 					RecordUnita.Descrizione = myRow["DESCRIZIONE"].ToString();
 					RecordUnita.Descrizione2 = myRow["DESCRIZIONEAGG"].ToString();
 					RecordUnita.Contatore = Convert.ToInt32(myRow["CONTA"]);
+					RecordUnita.Ditta = Convert.ToInt32(myRow["IDDITTA"]);
 					Add(RecordUnita);
 				}
 			}
@@ -276,7 +278,7 @@ namespace ValtaVio.Tabelle
 	
 
 		/// <summary>
-		/// Matches on CODICE only, without IDDITTA, so every company's row with that code gets
+		/// Matches on CODICE and IDDITTA, so only the row of the record's company gets
 		/// updated.
 		/// </summary>
 		public bool Update(RecordAttivita record)
@@ -285,9 +287,9 @@ namespace ValtaVio.Tabelle
 				+" SET "
 				+" DESCRIZIONE='{0}', "
 				+" DESCRIZIONEAGG='{1}' "
-				+" WHERE ( (CODICE={2}) )";
+				+" WHERE ( (CODICE={2}) AND (IDDITTA={3}) )";
 
-            MyQuery = string.Format(MyQuery, (record.Descrizione ?? "").Replace("'", "''"), (record.Descrizione2 ?? "").Replace("'", "''"), record.Codice);		
+            MyQuery = string.Format(MyQuery, (record.Descrizione ?? "").Replace("'", "''"), (record.Descrizione2 ?? "").Replace("'", "''"), record.Codice, record.Ditta);		
 
 			string[] MyArrayQuery ={MyQuery};
 			if (AvviaDebug)
@@ -309,7 +311,7 @@ namespace ValtaVio.Tabelle
 
 		public System.Data.DataSet RicercaDataset(string[] criteri, string[] ordinamento)
 		{
-            string myQuery = "SELECT CODICE,  DESCRIZIONEAGG, DESCRIZIONE, CONTA FROM  CAL01_ATTIVITA " +
+            string myQuery = "SELECT CODICE,  DESCRIZIONEAGG, DESCRIZIONE, CONTA, IDDITTA FROM  CAL01_ATTIVITA " +
 				"WHERE ";
 
 		

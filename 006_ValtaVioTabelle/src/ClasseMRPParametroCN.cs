@@ -399,6 +399,7 @@ namespace ValtaVio.Tabelle
 					{
 						rec.UsaOrdAcq = false;
 					}
+					rec.AccorpaProposte = (Convert.ToInt32(dr["ACCORPAPROPOSTE"]) == 1);
 					rec.Contatore = Convert.ToInt32(dr["CONTA"]);
 
 					rec.TabellaParametri = new TabellaParametriMRP(base.DatabaseBralarex);

@@ -189,7 +189,7 @@ namespace ValtaVio.Tabelle
 		/// </summary>
 		public void Sort(int beginIndex)
 		{
-			if (beginIndex >= List.Count-1)
+			if (beginIndex >= List.Count)
 				return ;
 			for (int j = beginIndex; j < List.Count; j++)
 			{
@@ -534,7 +534,7 @@ namespace ValtaVio.Tabelle
 		/// </summary>
 		public void Sort(int beginIndex)
 		{
-			if (beginIndex >= List.Count-1)
+			if (beginIndex >= List.Count)
 				return ;
 			for (int j = beginIndex; j < List.Count; j++)
 			{

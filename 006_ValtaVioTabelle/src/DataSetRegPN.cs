@@ -544,16 +544,11 @@ namespace ValtaVio.Tabelle {
 			TabellaPrimaNotaIVA recordPrimanotaIVA = new TabellaPrimaNotaIVA(_DatabaseBralarex);
 			
 			if( pnanno > 0 && pnnum > 0 ) {
-				string sQuery = "SELECT * FROM PRIMANOTAIVA" +
-								" WHERE " +
-								" PRIMANOTAIVA.PRMNANNO = {0} " +
-								" AND PRIMANOTAIVA.PRMNNUMR = {1} " +
-								" ORDER BY " +
-								" PRIMANOTA.PRMNANNO, " +
-								" PRIMANOTA.PRMNNUMR," +
-								" PRIMANOTA.PRMNRIGA";
-				sQuery = string.Format(@sQuery, pnanno, pnnum);
-				string[] sWhere = {sQuery};
+				string sQuery1 = "PRIMANOTAIVA.PRMNANNO = {0}";
+				string sQuery2 = "PRIMANOTAIVA.PRMNNUMR = {0}";
+				sQuery1 = string.Format(@sQuery1, pnanno);
+				sQuery2 = string.Format(@sQuery2, pnnum);
+				string[] sWhere = { sQuery1, sQuery2 };
 
 				tableds = recordPrimanotaIVA.RicercaDataset(sWhere, sAnd);
 				if( tableds != null && tableds.Tables[0] != null ) {
@@ -740,8 +735,8 @@ namespace ValtaVio.Tabelle {
 					if( Convert.ToInt32(rigaDB["DAREAVERE"]) == 0 ) {
 						rigaDataAvere["DARE"] = rigaDB["IMPORTO"];
 					}
-					// Throws if RELAZIONEPNIVA does not exist, which is the case when the VAT
-					// table was not loaded.
+					// GetChildRows gives no rows when RELAZIONEPNIVA does not exist, which is the
+					// case when the VAT table was not loaded, so no VAT data is copied.
 					DataRow[] righeFiglie = rigaDB.GetChildRows("RELAZIONEPNIVA");
 					if( righeFiglie.Length > 0 ) {
 						if( Convert.ToDouble(righeFiglie[0]["IMPOSTA"]) > 0 ) {

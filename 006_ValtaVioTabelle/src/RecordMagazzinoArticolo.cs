@@ -768,14 +768,15 @@ namespace ValtaVio.Tabelle
 				}
 				if (sovrascrivi)
 				{
-					// The record is reloaded first, so the UPDATE writes back the current stored
-					// totals, with only the client commitment replaced.
+					// The record is reloaded first, so the UPDATE adds only the change in client
+					// commitment and leaves the other stored totals as they are.
 					CaricaDati();
+					double precedente = dQtaImpOrdCli;
 					// The new value replaces the old one instead of adding to it, so a full
 					// recount from the order lines overwrites whatever was there.
 					dQtaImpOrdCli = impegnato;
 					CalcolaValori();
-					string stringa = UpdateStringaLiscio();
+					string stringa = UpdateStringaSomma(0, 0, 0, 0, 0, 0, impegnato - precedente, 0);
 					TabellaMagazzinoArticoli tabella = new TabellaMagazzinoArticoli(DatabaseBralarex);
 					tabella.DatiTabella.EseguiComandi(stringa);
 					tabella = null;
@@ -816,11 +817,12 @@ namespace ValtaVio.Tabelle
 				if (sovrascrivi)
 				{
 					CaricaDati();
+					double precedente = dQtaImpOrdPro;
 					// This replaces only the production commitment on the freshly reloaded record
-					// before the full UPDATE is rebuilt.
+					// before the difference is added by the UPDATE.
 					dQtaImpOrdPro = impegnato;
 					CalcolaValori();
-					string stringa = UpdateStringaLiscio();
+					string stringa = UpdateStringaSomma(0, 0, 0, 0, 0, 0, 0, impegnato - precedente);
 					TabellaMagazzinoArticoli tabella = new TabellaMagazzinoArticoli(DatabaseBralarex);
 					tabella.DatiTabella.EseguiComandi(stringa);
 					tabella = null;

@@ -1303,6 +1303,7 @@ namespace ValtaVio.Tabelle
 
             if (qta != 0)
             {
+                this.CostoOperatori = 0;
                 this.oTabellaTempiProduzione = new TabellaTempiProduzione(this.DatabaseBralarex);
                 string filtroOrdinePro = "TEMPI.ORDPROANNO = {0}";
                 filtroOrdinePro = string.Format(filtroOrdinePro, this.Anno);
@@ -1335,8 +1336,8 @@ namespace ValtaVio.Tabelle
                         switch (recordTempoProduzione.UmTime)
                         {
                             case "M":
-                                // The sum starts from the current CostoOperatori, which is not
-                                // zeroed in this method. Each "+=" also recomputes the actual
+                                // The sum starts from CostoOperatori, which is zeroed above when
+                                // qta is not 0. Each "+=" also recomputes the actual
                                 // total.
                                 this.CostoOperatori += (recordTempoProduzione.TempoTot * (recordTempoProduzione.RecordDipendente.CostoOra / 60)
                                 );

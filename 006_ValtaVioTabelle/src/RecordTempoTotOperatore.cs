@@ -44,9 +44,18 @@ namespace ValtaVio.Tabelle
         /// <returns>The copied RecordTempoTotOperatore.</returns>
         public RecordTempoTotOperatore Copy()
         {
-            // The new object's per-operation entries come from its constructor, not from this
-            // instance. Only TipoOperazione is set on each of them.
+            // The new object's per-operation entries are copies of this instance's entries.
             RecordTempoTotOperatore objCopy = new RecordTempoTotOperatore();
+            if (_VettoreRecordTempoProduzione != null)
+            {
+                RecordTempoProduzione[] vettoreCopia = new RecordTempoProduzione[_VettoreRecordTempoProduzione.Length];
+                for (int i = 0; i < _VettoreRecordTempoProduzione.Length; i++)
+                {
+                    if (_VettoreRecordTempoProduzione[i] != null)
+                        vettoreCopia[i] = CopiaRecordTempoProduzione(_VettoreRecordTempoProduzione[i]);
+                }
+                objCopy.VettoreRecordTempoProduzione = vettoreCopia;
+            }
             // Each related record is duplicated through its own Copy and cast back, so the copy
             // does not share these objects with the source.
             objCopy.RecordRigaOrdinePro = (RecordRigaOrdinePro)RecordRigaOrdinePro.Copy();
@@ -65,6 +74,26 @@ namespace ValtaVio.Tabelle
             objCopy.TipoTran = this.TipoTran;
             objCopy.TipoOperazione = this.TipoOperazione;
             return objCopy;
+        }
+
+        private static RecordTempoProduzione CopiaRecordTempoProduzione(RecordTempoProduzione origine)
+        {
+            RecordTempoProduzione copia = new RecordTempoProduzione();
+            copia.RecordRigaOrdinePro = (RecordRigaOrdinePro)origine.RecordRigaOrdinePro.Copy();
+            copia.RecordDipendente = (RecordDipendente)origine.RecordDipendente.Copy();
+            copia.RecordRisorsa = (RecordRisorsa)origine.RecordRisorsa.Copy();
+            copia.DataTran = origine.DataTran;
+            copia.DataFine = origine.DataFine;
+            copia.OraFine = origine.OraFine;
+            copia.OraInizio = origine.OraInizio;
+            copia.RecordOrdinePro.RigaOrdiniCli2.Anno = origine.RecordOrdinePro.RigaOrdiniCli2.Anno;
+            copia.RecordOrdinePro.RigaOrdiniCli2.Numero = origine.RecordOrdinePro.RigaOrdiniCli2.Numero;
+            copia.RecordOrdinePro.RigaOrdiniCli2.Riga = origine.RecordOrdinePro.RigaOrdiniCli2.Riga;
+            copia.TipoTime = origine.TipoTime;
+            copia.TempoTot = origine.TempoTot;
+            copia.TipoTran = origine.TipoTran;
+            copia.TipoOperazione = origine.TipoOperazione;
+            return copia;
         }
 
         #endregion Metodi

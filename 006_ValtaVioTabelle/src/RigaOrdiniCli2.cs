@@ -241,12 +241,13 @@ namespace ValtaVio.Tabelle
             catch { };
             try { this.RecordCommessa.Codice =riga["COMMESSA"].ToString(); }
             catch { }
-            // DataChiusura is read only when the description is present and is not guarded, so a
-            // null DATAFINECONS with a non-null description throws here.
+            // DataChiusura is read only when the description is present and DATAFINECONS is not
+            // null; otherwise it keeps its previous value.
             if (riga["DESCRIZIONECOMMESSA"] != DBNull.Value)
             {
                 this.RecordCommessa.Descrizione = riga["DESCRIZIONECOMMESSA"].ToString();
-                this.RecordCommessa.DataChiusura = System.Convert.ToInt32( riga["DATAFINECONS"]);
+                if (riga["DATAFINECONS"] != DBNull.Value)
+                    this.RecordCommessa.DataChiusura = System.Convert.ToInt32( riga["DATAFINECONS"]);
             }
             try { this.RecordMagazzino1.Codice = System.Convert.ToInt32(riga["MAGAZZINO"]) ; }
             catch { }

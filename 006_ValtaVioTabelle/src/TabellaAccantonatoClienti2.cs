@@ -130,7 +130,7 @@ namespace ValtaVio.Tabelle
                     // price equals the warehouse gross price.
                     if (Convert.ToDouble(row["COEFF"]) != 1)
                         {
-                            record.PrezzoLordo = Convert.ToDouble(row["COEFF"]) / Convert.ToDouble(row["PREZZOLORDOCONV"]);
+                            record.PrezzoLordo = Convert.ToDouble(row["COEFF"]) * Convert.ToDouble(row["PREZZOLORDOCONV"]);
                         }
                     else
                         { record.PrezzoLordo = record.PrezzoLordoMagaz; }
@@ -275,7 +275,7 @@ namespace ValtaVio.Tabelle
                 }
                 // Slots not filled by delivered rows are set to empty strings before the array is
                 // executed.
-                for (int i = c; i < Tabella.Rows.Count; i++)
+                for (int i = c; i < daScrivere.Length; i++)
                 {
                     daScrivere[i] = "";
                 }

@@ -252,7 +252,7 @@ namespace ValtaVio.Tabelle
             RecordLibroGiornale ultima = new RecordLibroGiornale();
             if (a.RecordDipendente.Codice == b.RecordDipendente.Codice)
             {
-                if (a.DataTran > b.DataTran)
+                if (a.DataTran >= b.DataTran)
                     ultima = a;
                 if (a.DataTran < b.DataTran)
                     ultima = b;
@@ -459,7 +459,7 @@ namespace ValtaVio.Tabelle
                     } // chiudo il primo if di controllo sul valore parziale che se minore/uguale a zero entrerei lo stesso nel for e metetrei nel debug comandi creati erroneamente
                     else
                     {
-                     break;
+                     query = "";
                     }
                 }
 

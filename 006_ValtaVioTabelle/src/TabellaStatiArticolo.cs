@@ -185,11 +185,11 @@ namespace ValtaVio.Tabelle
 		}
 		/// <summary>
 		/// Insertion sort by Codice starting at beginIndex; entries before it are expected to be
-		/// sorted already. Lists with fewer than two items past the start return at once.
+		/// sorted already. A start at or past the end of the list returns at once.
 		/// </summary>
 		public void Sort(int beginIndex) 
 		{
-			if (beginIndex >= List.Count - 1) 
+			if (beginIndex >= List.Count) 
 			{
 				return;
 			}
@@ -215,6 +215,7 @@ namespace ValtaVio.Tabelle
 			int conta=DatiTabella.UltimoContatore()+1;
 			record.Contatore=conta;
 			int MyUltimoRecord=UltimoRecord()+1;
+			record.Codice=MyUltimoRecord;
 
 			// Single quotes in the description are doubled so the literal stays closed; null
 			// becomes an empty string.

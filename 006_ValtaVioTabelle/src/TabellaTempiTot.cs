@@ -110,11 +110,11 @@ namespace ValtaVio.Tabelle
 		/// <summary>
 		/// Insertion sort that treats the items before beginIndex as already ordered and inserts
 		/// each later item into place. With codes 3,7 sorted and 5 appended, Sort(2) shifts 7 right
-		/// and stores 5 at index 1. When beginIndex is the last index or beyond, nothing is done.
+		/// and stores 5 at index 1. When beginIndex is beyond the last index, nothing is done.
 		/// </summary>
 		public void Sort(int beginIndex)
 		{
-			if (beginIndex < List.Count - 1)
+			if (beginIndex < List.Count)
 			{
 				for (var j = beginIndex; j < List.Count; j++)
 				{

@@ -328,9 +328,9 @@ namespace ValtaVio.Tabelle
 			// unchanged and false is returned.
 			if (DatiOut.Tables[DatiCommenti.DatiTabella.NomeTabella].Rows.Count==1)
 			{
-                // The direct string casts throw if CFDESA or CFDES2 is DBNull.
-                base.RecordCommento.Commento1 = (string)DatiOut.Tables[DatiCommenti.DatiTabella.NomeTabella].Rows[0]["CFDESA"];
-				base.RecordCommento.Commento2 = (string)DatiOut.Tables [DatiCommenti.DatiTabella.NomeTabella].Rows[0]["CFDES2"];
+                // The direct string casts throw if COMMENTO1 or COMMENTO2 is DBNull.
+                base.RecordCommento.Commento1 = (string)DatiOut.Tables[DatiCommenti.DatiTabella.NomeTabella].Rows[0]["COMMENTO1"];
+				base.RecordCommento.Commento2 = (string)DatiOut.Tables [DatiCommenti.DatiTabella.NomeTabella].Rows[0]["COMMENTO2"];
 				return true;
 			}
 			else

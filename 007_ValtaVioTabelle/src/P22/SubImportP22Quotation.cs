@@ -888,9 +888,9 @@ namespace ValtaVio.Tabelle.P22
                     catch
                     {
 
-                        // A file that cannot be parsed ends the loop, so the files after it in the
-                        // array are not read.
-                        break;
+                        // A file that cannot be parsed is skipped, and the files after it in the
+                        // array are still read.
+                        continue;
                     }
                     #endregion
 
@@ -1925,6 +1925,7 @@ namespace ValtaVio.Tabelle.P22
                 {
                     foreach (System.Data.DataRow r in dst.Tables["P22_MATERIALI"].Rows)
                     {
+                        bool famigliaInCache = false;
 
                         #region Tabella materiali
                         //Controlla le famiglie comuni
@@ -1945,7 +1946,9 @@ namespace ValtaVio.Tabelle.P22
                                         {
                                             r["ID_FAMILY"] = System.Convert.ToInt32(r1["ID_FAMILY"]);
 
-                                            r["OK_FAMILY"] = true;
+                                            r["OK_FAMILY"] = System.Convert.ToInt32(r1["ID_FAMILY"]) > 0;
+
+                                            famigliaInCache = true;
 
                                             break;
                                         }
@@ -1992,7 +1995,7 @@ namespace ValtaVio.Tabelle.P22
 
                             //Inserisce la famiglia
                             #region Inserimento famiglia nuova
-                            if (!System.Convert.ToBoolean(r["OK_FAMILY"]))
+                            if (!System.Convert.ToBoolean(r["OK_FAMILY"]) && !famigliaInCache)
                             {
                                 // Reached when no cache entry and no database match exists. The
                                 // family is inserted using the density and cost from the file.
@@ -2187,6 +2190,7 @@ namespace ValtaVio.Tabelle.P22
                 {
                     foreach (System.Data.DataRow r in dst.Tables["P22_CICLO"].Rows)
                     {
+                        bool processoInCache = false;
                         #region ciclo parametrico
                         // Rows with any other TYPE are skipped here and keep their OK_PROCESS
                         // value.
@@ -2207,7 +2211,9 @@ namespace ValtaVio.Tabelle.P22
                                             {
                                                 r["CODEPARAMETRIC"] = System.Convert.ToInt32(r1["CODEPARAMETRIC"]);
 
-                                                r["OK_PROCESS"] = true;
+                                                r["OK_PROCESS"] = System.Convert.ToInt32(r1["CODEPARAMETRIC"]) > 0;
+
+                                                processoInCache = true;
 
                                                 break;
                                             }
@@ -2216,7 +2222,7 @@ namespace ValtaVio.Tabelle.P22
                                 }
 
                                 //Controlla le lavorazioni comuni
-                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]))
+                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]) && !processoInCache)
                                 {
                                     if (r["DESCRIPTION"].ToString().Length > 0)
                                     {
@@ -2247,7 +2253,7 @@ namespace ValtaVio.Tabelle.P22
 
                                 //Inserisce le lavorazioni
                                 #region Inserimento lavorazioni parametriche nuove
-                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]))
+                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]) && !processoInCache)
                                 {
                                     // Parametric processes are never created. An unknown
                                     // description is cached with CODEPARAMETRIC 0, so the row
@@ -2284,14 +2290,14 @@ namespace ValtaVio.Tabelle.P22
                                                     // The cache is keyed by the exported id. When a
                                                     // match is found, the slot is replaced by the
                                                     // database id. A cached 0 means the earlier lookup
-                                                    // failed, and the slot then becomes 0, which skips
-                                                    // the later checks on it.
+                                                    // failed, and the slot then keeps the exported id
+                                                    // and stays unresolved.
                                                     if (System.Convert.ToInt32(r["FORMULA1"]) == System.Convert.ToInt32(r1["NEWFORMULA"]))
                                                     {
-                                                        r["FORMULA1"] = System.Convert.ToInt32(r1["FORMULA"]);
-
                                                         if (System.Convert.ToInt32(r1["FORMULA"]) > 0)
                                                         {
+                                                            ImpostaFormula(r, 1, System.Convert.ToInt32(r1["FORMULA"]));
+
                                                             r["OK_FORMULA1"] = true;
                                                         }
 
@@ -2326,7 +2332,7 @@ namespace ValtaVio.Tabelle.P22
 
                                                 if (System.Convert.ToInt32(rd2["FORMULA"]) > 0)
                                                 {
-                                                    r["FORMULA1"] = System.Convert.ToInt32(rd2["FORMULA"]);
+                                                    ImpostaFormula(r, 1, System.Convert.ToInt32(rd2["FORMULA"]));
 
                                                     r["OK_FORMULA1"] = true;
 
@@ -2355,10 +2361,10 @@ namespace ValtaVio.Tabelle.P22
                                                 {
                                                     if (System.Convert.ToInt32(r["FORMULA2"]) == System.Convert.ToInt32(r1["NEWFORMULA"]))
                                                     {
-                                                        r["FORMULA2"] = System.Convert.ToInt32(r1["FORMULA"]);
-
                                                         if (System.Convert.ToInt32(r1["FORMULA"]) > 0)
                                                         {
+                                                            ImpostaFormula(r, 2, System.Convert.ToInt32(r1["FORMULA"]));
+
                                                             r["OK_FORMULA2"] = true;
                                                         }
 
@@ -2386,7 +2392,7 @@ namespace ValtaVio.Tabelle.P22
 
                                                 if (System.Convert.ToInt32(rd2["FORMULA"]) > 0)
                                                 {
-                                                    r["FORMULA2"] = System.Convert.ToInt32(rd2["FORMULA"]);
+                                                    ImpostaFormula(r, 2, System.Convert.ToInt32(rd2["FORMULA"]));
 
                                                     r["OK_FORMULA2"] = true;
 
@@ -2412,10 +2418,10 @@ namespace ValtaVio.Tabelle.P22
                                                 {
                                                     if (System.Convert.ToInt32(r["FORMULA3"]) == System.Convert.ToInt32(r1["NEWFORMULA"]))
                                                     {
-                                                        r["FORMULA3"] = System.Convert.ToInt32(r1["FORMULA"]);
-
                                                         if (System.Convert.ToInt32(r1["FORMULA"]) > 0)
                                                         {
+                                                            ImpostaFormula(r, 3, System.Convert.ToInt32(r1["FORMULA"]));
+
                                                             r["OK_FORMULA3"] = true;
                                                         }
                                                         break;
@@ -2442,7 +2448,7 @@ namespace ValtaVio.Tabelle.P22
 
                                                 if (System.Convert.ToInt32(rd2["FORMULA"]) > 0)
                                                 {
-                                                    r["FORMULA3"] = System.Convert.ToInt32(rd2["FORMULA"]);
+                                                    ImpostaFormula(r, 3, System.Convert.ToInt32(rd2["FORMULA"]));
 
                                                     r["OK_FORMULA3"] = true;
 
@@ -2468,10 +2474,10 @@ namespace ValtaVio.Tabelle.P22
                                                 {
                                                     if (System.Convert.ToInt32(r["FORMULA4"]) == System.Convert.ToInt32(r1["NEWFORMULA"]))
                                                     {
-                                                        r["FORMULA4"] = System.Convert.ToInt32(r1["FORMULA"]);
-
                                                         if (System.Convert.ToInt32(r1["FORMULA"]) > 0)
                                                         {
+                                                            ImpostaFormula(r, 4, System.Convert.ToInt32(r1["FORMULA"]));
+
                                                             r["OK_FORMULA4"] = true;
                                                         }
 
@@ -2499,7 +2505,7 @@ namespace ValtaVio.Tabelle.P22
 
                                                 if (System.Convert.ToInt32(rd2["FORMULA"]) > 0)
                                                 {
-                                                    r["FORMULA4"] = System.Convert.ToInt32(rd2["FORMULA"]);
+                                                    ImpostaFormula(r, 4, System.Convert.ToInt32(rd2["FORMULA"]));
 
                                                     r["OK_FORMULA4"] = true;
 
@@ -2831,8 +2837,8 @@ namespace ValtaVio.Tabelle.P22
                 {
                     foreach (System.Data.DataRow r in dst.Tables["P22_CICLO"].Rows)
                     {
-                        // Only slots with an id greater than 0 are checked. A slot reset to 0 by a
-                        // failed cache hit does not reject the quotation.
+                        // Only slots with an id greater than 0 are checked. A slot at 0 has no
+                        // exported formula.
                         if (r["TYPE"].ToString() == "P" && System.Convert.ToInt32(r["FORMULA1"]) > 0)
                         {
                             if (!System.Convert.ToBoolean(r["OK_FORMULA1"]))
@@ -2907,6 +2913,23 @@ namespace ValtaVio.Tabelle.P22
             }
 
             return false;
+        }
+
+        /// <summary>
+        /// Sets formula slot n of a process row to a database id and moves its value rows along,
+        /// so RELAZIONECFn keeps finding them.
+        /// </summary>
+        private void ImpostaFormula(System.Data.DataRow r, int n, int formula)
+        {
+            foreach (System.Data.DataRow rf in r.GetChildRows("RELAZIONECF" + n))
+            {
+                if (System.Convert.ToInt32(rf["NFORMULA"]) == n)
+                {
+                    rf["FORMULA"] = formula;
+                }
+            }
+
+            r["FORMULA" + n] = formula;
         }
  
     }

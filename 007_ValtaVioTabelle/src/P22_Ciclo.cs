@@ -324,11 +324,11 @@ namespace ValtaVio.Tabelle
                
                 // A formula in use is loaded from the step's own values via CreaCollezione(this,
                 // n, formula). That happens only with a database and a positive formula number.
-                // The field is set directly, so GsstioneFormule is not recomputed by this
+                // The value is set through the property, so GsstioneFormule is recomputed by this
                 // assignment.
                 if (riga["USOFORMULA1"] != DBNull.Value)
                 {
-                    iNFormulaInUso1 = System.Convert.ToInt32(riga["USOFORMULA1"]);
+                    NFormulaInUso1 = System.Convert.ToInt32(riga["USOFORMULA1"]);
 
                     if (DB != null && iNFormulaInUso1 > 0)
                     {
@@ -384,7 +384,7 @@ namespace ValtaVio.Tabelle
                 // Same rules as formula 1, applied to the second formula slot.
                 if (riga["USOFORMULA2"] != DBNull.Value)
                 {
-                    iNFormulaInUso2 = System.Convert.ToInt32(riga["USOFORMULA2"]);
+                    NFormulaInUso2 = System.Convert.ToInt32(riga["USOFORMULA2"]);
 
                     if (DB != null && iNFormulaInUso2 > 0)
                     {
@@ -435,7 +435,7 @@ namespace ValtaVio.Tabelle
                 // Same rules as formula 1, applied to the third formula slot.
                 if (riga["USOFORMULA3"] != DBNull.Value)
                 {
-                    iNFormulaInUso3 = System.Convert.ToInt32(riga["USOFORMULA3"]);
+                    NFormulaInUso3 = System.Convert.ToInt32(riga["USOFORMULA3"]);
 
                     if (DB != null && iNFormulaInUso3 > 0)
                     {
@@ -486,7 +486,7 @@ namespace ValtaVio.Tabelle
                 // Same rules as formula 1, applied to the fourth formula slot.
                 if (riga["USOFORMULA4"] != DBNull.Value)
                 {
-                    iNFormulaInUso4 = System.Convert.ToInt32(riga["USOFORMULA4"]);
+                    NFormulaInUso4 = System.Convert.ToInt32(riga["USOFORMULA4"]);
 
                     if (DB != null && iNFormulaInUso4 > 0)
                     {

@@ -301,12 +301,12 @@ namespace ValtaVio.Tabelle
                 s0 = String.Format(s0, articolo.Substring(1));
             }
             // A trailing '*' is only cut off, since the prefix form already matches anything after
-            // it. This check runs after the leading one and replaces it, so "*ABC*" ends up as
-            // LIKE '*ABC%'.
+            // it. This check runs after the leading one and replaces it; "*ABC*" ends up as
+            // LIKE '%ABC%'.
             if (articolo.Length > 1 && articolo[articolo.Length - 1] == '*')
             {
-                s0 = "P22_ARTICOLI.CODICE LIKE '{0}%'";
-                s0 = String.Format(s0, articolo.Substring(0, articolo.Length - 1));
+                s0 = (articolo.Length > 2 && articolo[0] == '*') ? "P22_ARTICOLI.CODICE LIKE '%{0}%'" : "P22_ARTICOLI.CODICE LIKE '{0}%'";
+                s0 = String.Format(s0, (articolo.Length > 2 && articolo[0] == '*') ? articolo.Substring(1, articolo.Length - 2) : articolo.Substring(0, articolo.Length - 1));
             }
 
             descrizione = descrizione.Replace("'", "''");
@@ -333,8 +333,8 @@ namespace ValtaVio.Tabelle
                 }
                 if (codiceERP.Length > 1 && codiceERP[codiceERP.Length - 1] == '*')
                 {
-                    s33 = "OR P22_ARTICOLI.ERPCODE LIKE '{0}%'";
-                    s33 = String.Format(s33, codiceERP.Substring(0, codiceERP.Length - 1));
+                    s33 = (codiceERP.Length > 2 && codiceERP[0] == '*') ? "OR P22_ARTICOLI.ERPCODE LIKE '%{0}%'" : "OR P22_ARTICOLI.ERPCODE LIKE '{0}%'";
+                    s33 = String.Format(s33, (codiceERP.Length > 2 && codiceERP[0] == '*') ? codiceERP.Substring(1, codiceERP.Length - 2) : codiceERP.Substring(0, codiceERP.Length - 1));
                 }
 
                 s0 += s33;

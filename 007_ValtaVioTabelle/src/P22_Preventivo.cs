@@ -235,12 +235,12 @@ namespace ValtaVio.Tabelle
 
         }
         /// <summary>
-        /// This overload ignores its argument and always reloads cycle, material and header in
-        /// read-only mode, so it returns false.
+        /// This overload always reloads cycle, material and header, saving them when salva is
+        /// true, and returns false in read-only mode.
         /// </summary>
         public Boolean Reload(Boolean salva)
         {
-            return this.Reload(true, true, true, false);
+            return this.Reload(true, true, true, salva);
         }
         /// <summary>
         /// With salva false, the cycle loop only adds up locals that are discarded when the method

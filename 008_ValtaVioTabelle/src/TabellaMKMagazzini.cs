@@ -203,12 +203,12 @@ namespace ValtaVio.Tabelle
             }
             /// <summary>
             /// Insertion sort by Codice, starting at beginIndex. Items before beginIndex are
-            /// expected to be sorted already. With fewer than two items from beginIndex onward
-            /// there is nothing to do.
+            /// expected to be sorted already. With no items from beginIndex onward there is
+            /// nothing to do.
             /// </summary>
             public void Sort(int beginIndex)
             {
-                if (beginIndex >= this.List.Count - 1)
+                if (beginIndex >= this.List.Count)
                     return;
 
                 for (int index = beginIndex; index < this.List.Count; ++index)

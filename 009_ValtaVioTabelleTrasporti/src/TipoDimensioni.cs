@@ -198,6 +198,7 @@ namespace ValtaVio.Tabelle.Trasporti
 			record.Contatore = contatore;
 
 			int ultimo = UltimoRecord() + 1;
+			record.Codice = ultimo;
 
 			string descrizione = (record.Descrizione ?? "").Replace("'", "''");
 

@@ -91,6 +91,7 @@ namespace Quotaci.Models
         {
             if(id > 0 )
             {
+                this.PARTYID = id;
                 this.Anagrafico = new RecordAnagrafico(ditta, id);
             }
             else

@@ -183,7 +183,7 @@ namespace Quotaci.Models
                                  where u.IDDITTA.Equals(ditta) && u.UM.Equals(miaum)
                                  select u).FirstOrDefault();
 
-            return response.ISOCODE;
+            return response != null ? response.ISOCODE : "";
         }
         /// <summary>
         /// Oltre a restituire la collezione sistema la descrizione di tutti i pagamenti prendendola dalla lingua corrente

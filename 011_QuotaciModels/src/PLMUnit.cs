@@ -65,10 +65,10 @@ namespace Quotaci.Models
         public string ISODESC { get; set; }
 
         /// <summary>
-        /// Limited to one character, while base-unit keys can have two; ISO units linked to "L2" or
-        /// "L3" exceed this limit.
+        /// Limited to two characters, like base-unit keys; ISO units can link to "L2" or
+        /// "L3".
         /// </summary>
-        [StringLength(1)]
+        [StringLength(2)]
         [ForeignKey("BaseUnit")]
         public string ISQ { get; set; }
         [Required]

@@ -109,9 +109,9 @@ namespace Quotaci.Models
         /// </summary>
         public virtual ClienteModel Cliente { get; set; }
 
-        public RecordAnagrafico() { }
+        public RecordAnagrafico() { this.ATTIVO = true; }
 
-        public RecordAnagrafico(int ditta)
+        public RecordAnagrafico(int ditta) : this()
         {
             this.IDDITTA = ditta;
             

@@ -54,12 +54,11 @@ namespace Bralarex.XmlDoc
                 {
                     writer.WriteStartElement("bralarex", TagName, "urn:bralarex");
                     writer.WriteStartElement("bralarex", "Min", "urn:bralarex");
-                    // Decimal.ToString uses the current culture, not the one picked here, so the
-                    // dot swap only works when both separators match.
-                    writer.WriteString(Min.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    // Decimal.ToString uses the culture picked here, so the swap always gives a dot.
+                    writer.WriteString(Min.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
                     writer.WriteStartElement("bralarex", "Max", "urn:bralarex");
-                    writer.WriteString(Max.ToString().Replace(numberFormat.NumberDecimalSeparator, "."));
+                    writer.WriteString(Max.ToString(numberFormat).Replace(numberFormat.NumberDecimalSeparator, "."));
                     writer.WriteEndElement();
                     writer.WriteEndElement();
                 }

@@ -376,7 +376,7 @@ namespace Bralarex.Talbetro.Controls
 			// culture.
 			if(txtSfrido.Text.Trim().Length>0)
 			{ 
-			   mysfrido = Convert.ToDouble (txtSfrido.Text.Trim());
+			   double.TryParse(txtSfrido.Text.Trim(), out mysfrido);
 			}
 			
 			mySfrido = mysfrido;

@@ -203,7 +203,7 @@ namespace Bralarex.Talbetro.Controls
             double SfridoCalcolo = 0;
             if (this.txtSfrido.Text.Trim().Length > 0)
             {
-                SfridoCalcolo = System.Convert.ToDouble(this.txtSfrido.Text.Trim());
+                double.TryParse(this.txtSfrido.Text.Trim(), out SfridoCalcolo);
             }
             this.mySfrido2 = SfridoCalcolo;
             this.CalcolaDistinta();
@@ -214,7 +214,7 @@ namespace Bralarex.Talbetro.Controls
             double PesoNettoCalcolo = 0;
             if (this.txtPesoNetto.Text.Trim().Length > 0)
             {
-                PesoNettoCalcolo = System.Convert.ToDouble(this.txtPesoNetto.Text.Trim());
+                double.TryParse(this.txtPesoNetto.Text.Trim(), out PesoNettoCalcolo);
             }
             this.myPesoNetto = PesoNettoCalcolo;
             this.CalcolaDistinta();

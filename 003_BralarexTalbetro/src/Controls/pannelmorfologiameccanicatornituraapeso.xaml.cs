@@ -261,7 +261,7 @@ namespace Bralarex.Talbetro.Controls
             double valore = 0;
             if (txtSfrido.Text.Trim().Length > 0)
             {
-                valore = Convert.ToDouble(txtSfrido.Text.Trim());
+                double.TryParse(txtSfrido.Text.Trim(), out valore);
             }
             mySfrido2 = valore;
             CalcolaDistinta();
@@ -274,7 +274,7 @@ namespace Bralarex.Talbetro.Controls
             double valore = 0;
             if (txtPesoNetto.Text.Trim().Length > 0)
             {
-                valore = Convert.ToDouble(txtPesoNetto.Text.Trim());
+                double.TryParse(txtPesoNetto.Text.Trim(), out valore);
             }
             myPesoNetto = valore;
             CalcolaDistinta();
@@ -627,7 +627,7 @@ namespace Bralarex.Talbetro.Controls
             BraveRix.TextBoxUnsignedDec txtBox = (BraveRix.TextBoxUnsignedDec)sender;
             if (txtBox.Text.Trim().Length > 0)
             {
-                valore = Convert.ToDouble(txtBox.Text.Trim());
+                double.TryParse(txtBox.Text.Trim(), out valore);
             }
             switch (txtBox.Name)
             {

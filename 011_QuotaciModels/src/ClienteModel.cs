@@ -72,12 +72,12 @@ namespace Quotaci.Models
         public virtual RecordMyVAT VAT { get; set; }
         public virtual PaymentModel Pagamento { get; set; }
 
-        public ClienteModel() { }
+        public ClienteModel() { this.ATTIVO = true; }
         /// <summary>
         /// Builds a new party for the same company. PARTYID stays 0 on both objects until the
         /// caller sets it.
         /// </summary>
-        public ClienteModel(int ditta)
+        public ClienteModel(int ditta) : this()
         {
             this.IDDITTA = ditta;
             this.Anagrafico = new RecordAnagrafico(ditta);

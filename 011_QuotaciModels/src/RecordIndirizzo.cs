@@ -114,6 +114,7 @@ namespace Quotaci.Models
         public RecordIndirizzo()
         {
             this.STREETNAME = "";
+            this.ATTIVO = true;
         }
 
         public RecordIndirizzo(int ditta) : this()

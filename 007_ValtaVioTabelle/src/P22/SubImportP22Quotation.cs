@@ -1926,6 +1926,7 @@ namespace ValtaVio.Tabelle.P22
                     foreach (System.Data.DataRow r in dst.Tables["P22_MATERIALI"].Rows)
                     {
                         bool famigliaInCache = false;
+                        bool sottoFamigliaInCache = false;
 
                         #region Tabella materiali
                         //Controlla le famiglie comuni
@@ -2068,7 +2069,9 @@ namespace ValtaVio.Tabelle.P22
                                         {
                                             r["ID_SUBFAMILY"] = System.Convert.ToInt32(r2["ID_SUBFAMILY"]);
 
-                                            r["OK_SUBFAMILY"] = true;
+                                            r["OK_SUBFAMILY"] = System.Convert.ToInt32(r2["ID_SUBFAMILY"]) > 0;
+
+                                            sottoFamigliaInCache = true;
 
                                             break;
                                         }
@@ -2077,7 +2080,7 @@ namespace ValtaVio.Tabelle.P22
                             }
 
                             //Controlla le sottofamiglie comuni
-                            if (!System.Convert.ToBoolean(r["OK_SUBFAMILY"]) && System.Convert.ToBoolean(r["OK_FAMILY"]))
+                            if (!System.Convert.ToBoolean(r["OK_SUBFAMILY"]) && !sottoFamigliaInCache && System.Convert.ToBoolean(r["OK_FAMILY"]))
                             {
                                 if (r["MATERIAL_SUBFAMILY"].ToString().Length > 0)
                                 {
@@ -2121,7 +2124,7 @@ namespace ValtaVio.Tabelle.P22
 
                             //Inserisce la sotto-famiglia
                             #region Inserimento subfamiglia nuova
-                            if (!System.Convert.ToBoolean(r["OK_SUBFAMILY"]) && System.Convert.ToBoolean(r["OK_FAMILY"]))
+                            if (!System.Convert.ToBoolean(r["OK_SUBFAMILY"]) && !sottoFamigliaInCache && System.Convert.ToBoolean(r["OK_FAMILY"]))
                             {
                                 // A new subfamily carries geometry and time coefficient from the
                                 // file as well as density and cost.
@@ -2645,7 +2648,9 @@ namespace ValtaVio.Tabelle.P22
                                             {
                                                 r["CODEMORPHOLOGIC"] = System.Convert.ToInt32(r1["CODEMORPHOLOGIC"]);
 
-                                                r["OK_PROCESS"] = true;
+                                                r["OK_PROCESS"] = System.Convert.ToInt32(r1["CODEMORPHOLOGIC"]) > 0;
+
+                                                processoInCache = true;
 
                                                 break;
                                             }
@@ -2654,7 +2659,7 @@ namespace ValtaVio.Tabelle.P22
                                 }
 
                                 //Controlla le lavorazioni comuni
-                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]))
+                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]) && !processoInCache)
                                 {
                                     if (r["DESCRIPTION"].ToString().Length > 0)
                                     {
@@ -2687,7 +2692,7 @@ namespace ValtaVio.Tabelle.P22
 
                                 //Inserisce le lavorazioni
                                 #region Inserimento lavorazione morfologica
-                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]))
+                                if (!System.Convert.ToBoolean(r["OK_PROCESS"]) && !processoInCache)
                                 {
                                     // Unlike parametric processes, a missing morphologic process
                                     // is inserted using the cost, unit and calculation types from

@@ -53,6 +53,7 @@ namespace Talbetro.Tests
             FinituraManuale finitura = new FinituraManuale();
 
             Assert.Equal(0.00022 * 1000, saldatura.TempoLavorazione(1000, 2.2), 9);
+            Assert.Equal(0.00015 * 1000, saldatura.TempoLavorazione(1000, 1), 9);
             Assert.Equal(0.25, saldatura.TempoSetup(1000, 2.2), 9);
             Assert.Equal(0, saldatura.TempoLavorazione(0, 2));
 

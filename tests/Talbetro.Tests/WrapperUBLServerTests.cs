@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using ControlliMekerp;
 using ValtaVio.Tabelle;
 using Xunit;
@@ -67,6 +69,26 @@ namespace Talbetro.Tests
             LavorazioneP22 fase = Assert.Single(letto.ciclo);
             Assert.Equal(3, fase.Codice);
             Assert.Equal("LaserCutting", fase.DescrizioneDefault);
+        }
+
+        [Theory]
+        [InlineData("it-IT", "en-US")]
+        [InlineData("en-US", "it-IT")]
+        public void P23_SavedUnderOneCultureOpensUnderAnother_KeepsDecimals(string salvataggio, string apertura)
+        {
+            CultureInfo prima = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(salvataggio);
+                string testo = WrapperUBLServer.StampaBrinelio(Preventivo(TipoPreventivoTalbetro.carpenteriaLeggera), "en-US").CreateXml("en-US");
+                Thread.CurrentThread.CurrentCulture = new CultureInfo(apertura);
+                PreventivoTalbetro letto = SalvaERileggi(null, testo);
+
+                Assert.Equal(12.5, letto.QtaOrdinata);
+                Assert.Equal(7.85, letto.distintaBase[0].MaterialeDettagli.PesoSpecifico);
+                Assert.Equal(1.5, letto.distintaBase[0].MaterialeDettagli.Costo);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = prima; }
         }
 
         [Fact]

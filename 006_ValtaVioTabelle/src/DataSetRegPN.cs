@@ -573,17 +573,13 @@ namespace ValtaVio.Tabelle {
 			DataSet				tableds = null;
 
 			if( pnanno > 0 && pnnum > 0 && priga > 0 ) {
-				string sQuery = "SELECT * FROM PRIMANOTAIVA" +
-								" WHERE " +
-								" PRIMANOTAIVA.PRMNANNO = {0} " +
-								" AND PRIMANOTAIVA.PRMNNUMR = {1} " +
-								" AND PRIMANOTAIVA.PRMNRIGA = {2} " +
-								" AND ORDER BY " +
-								" PRIMANOTA.PRMNANNO, " +
-								" PRIMANOTA.PRMNNUMR," +
-								" PRIMANOTA.PRMNRIGA";
-				sQuery = string.Format(@sQuery, pnanno, pnnum, priga);
-				string[] sWhere = {sQuery};
+				string sQuery1 = "PRIMANOTAIVA.PRMNANNO = {0}";
+				string sQuery2 = "PRIMANOTAIVA.PRMNNUMR = {0}";
+				string sQuery3 = "PRIMANOTAIVA.PRMNRIGA = {0}";
+				sQuery1 = string.Format(@sQuery1, pnanno);
+				sQuery2 = string.Format(@sQuery2, pnnum);
+				sQuery3 = string.Format(@sQuery3, priga);
+				string[] sWhere = { sQuery1, sQuery2, sQuery3 };
 
 				tableds = recordPrimanotaIVA.RicercaDataset(sWhere, sAnd);
 				if( tableds != null && tableds.Tables[0] != null ) {

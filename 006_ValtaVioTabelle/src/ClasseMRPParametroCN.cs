@@ -551,7 +551,7 @@ namespace ValtaVio.Tabelle
 
 		public void Sort(int beginIndex)
 		{
-			if (beginIndex >= this.List.Count-1)
+			if (beginIndex >= this.List.Count)
 			{
 				// se beginIndex è maggiore o uguale alla fine del vettore non si esegue il sort
 			}

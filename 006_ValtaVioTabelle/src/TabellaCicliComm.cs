@@ -145,7 +145,7 @@ namespace ValtaVio.Tabelle
 		/// </summary>
 		public void Sort (int beginIndex)
 		{
-			if (beginIndex >= List.Count-1) 
+			if (beginIndex >= List.Count) 
 			{
 				return; 
 			}

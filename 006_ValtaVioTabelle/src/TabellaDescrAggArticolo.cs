@@ -144,7 +144,7 @@ namespace ValtaVio.Tabelle
 
         public void Sort(int beginIndex)
         {
-            if (beginIndex >= List.Count - 1)
+            if (beginIndex >= List.Count)
                 return;
 
             for (int i = beginIndex; i < List.Count; ++i)

@@ -283,7 +283,7 @@ namespace ValtaVio.Tabelle
         /// <param name="beginIndex"></param>
         public void Sort(int beginIndex)
         {
-            if (beginIndex >= (List.Count - 1))
+            if (beginIndex >= List.Count)
             {
                 return;
             }

@@ -156,12 +156,11 @@ namespace ValtaVio.Tabelle
 
 		/// <summary>
 		/// This is an insertion sort from beginIndex onward. Items before beginIndex are taken as
-		/// already sorted. When fewer than two items remain from beginIndex, it returns at once.
-		/// For example, with 5 items and beginIndex 4 nothing is done.
+		/// already sorted. When no item remains from beginIndex, it returns at once.
 		/// </summary>
 		public new void Sort(int beginIndex) 
 		{
-			if (beginIndex >= List.Count-1)
+			if (beginIndex >= List.Count)
 			{
 				return;
 			}

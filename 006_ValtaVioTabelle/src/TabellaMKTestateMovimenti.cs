@@ -197,7 +197,7 @@ namespace ValtaVio.Tabelle
 
         public void Sort(int tipoComparazione, int beginIndex)
         {
-            if (beginIndex >= List.Count - 1)
+            if (beginIndex >= List.Count)
             {
                 return;
             }

@@ -219,11 +219,11 @@ namespace ValtaVio.Tabelle
 
 		/// <summary>
 		/// Insertion sort in place; elements before beginIndex are assumed already sorted, and with
-		/// fewer than two elements from beginIndex on nothing moves.
+		/// no element from beginIndex on nothing moves.
 		/// </summary>
 		public void Sort(int tipoComparazione, int beginIndex)
 		{
-			if (beginIndex >= this.List.Count - 1)
+			if (beginIndex >= this.List.Count)
 			{
 				return ;
 			}

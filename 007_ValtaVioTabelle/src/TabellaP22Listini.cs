@@ -178,12 +178,12 @@ namespace ValtaVio.Tabelle
 
         /// <summary>
         /// Insertion sort by Codice that starts at beginIndex. It assumes the items before
-        /// beginIndex are already in order. When beginIndex is the last index or beyond, nothing is
+        /// beginIndex are already in order. When beginIndex is beyond the last index, nothing is
         /// sorted.
         /// </summary>
         public void Sort(int beginIndex)
         {
-            if (beginIndex >= (this.List.Count - 1)) { return; }
+            if (beginIndex >= this.List.Count) { return; }
             for (int i = beginIndex; i < this.List.Count; i++)
             {
                 object x = this.List[i];

@@ -224,12 +224,12 @@ namespace ValtaVio.Tabelle
         }
 
         /// <summary>
-        /// Insertion sort that assumes items before beginIndex are already ordered; with fewer than
-        /// two items from beginIndex on, nothing moves.
+        /// Insertion sort that assumes items before beginIndex are already ordered; with no item
+        /// from beginIndex on, nothing moves.
         /// </summary>
         public void Sort(int beginIndex)
         {
-            if (beginIndex >= List.Count - 1)
+            if (beginIndex >= List.Count)
             {
                 return;
             }

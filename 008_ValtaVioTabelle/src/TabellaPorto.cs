@@ -184,15 +184,15 @@ namespace ValtaVio.Tabelle
 		}
 		/// <summary>
 		/// Items from beginIndex onward are inserted into the run before them, which reaches back
-		/// to index 0. That run must already be sorted for the result to be sorted. With fewer than
-		/// two items from beginIndex on, nothing is done.
+		/// to index 0. That run must already be sorted for the result to be sorted. With no item
+		/// from beginIndex on, nothing is done.
 		/// </summary>
 		public void Sort ( int beginIndex)
 		{
             //
             // Check for sill requirements for performing sorting
             //
-            if ( beginIndex >= (this.List.Count - 1) )
+            if ( beginIndex >= this.List.Count )
             {
                 // Return as List contains insufficient no. of elements for Sorting
                 return ;

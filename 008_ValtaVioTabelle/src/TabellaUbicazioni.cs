@@ -181,7 +181,7 @@ namespace ValtaVio.Tabelle
         /// </summary>
         public void Sort(int beginIndex)
         {
-            if (beginIndex >= this.List.Count - 1)
+            if (beginIndex >= this.List.Count)
                 return;
 
             for (int index = beginIndex; index < this.List.Count; ++index)

@@ -172,7 +172,7 @@ namespace ValtaVio.Tabelle.Trasporti
 		//Ordina i record nell'array
 		public void Sort(int beginIndex)
 		{
-			if(beginIndex >= List.Count - 1) return;
+			if(beginIndex >= List.Count) return;
 
 			for(int i = beginIndex; i < List.Count; i++)
 			{

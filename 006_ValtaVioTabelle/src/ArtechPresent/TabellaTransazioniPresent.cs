@@ -436,8 +436,8 @@ namespace ValtaVio.Tabelle.ArtechPresent
         /// <param name="beginIndex"></param>
         public void Sort(int beginIndex)
         {
-            // Lists with fewer than two elements from beginIndex onward are already sorted.
-            if (beginIndex >= this.List.Count - 1)
+            // With no element from beginIndex onward there is nothing to sort.
+            if (beginIndex >= this.List.Count)
                 return;
 
             // Insertion sort. Equal elements keep their relative order, and it runs fast when the

@@ -44,9 +44,18 @@ namespace ValtaVio.Tabelle
         /// <returns>The copied RecordTempoTot.</returns>
         public RecordTempoTot Copy()
         {
-            // The copy starts from the constructor, so its four per-operation entries are fresh
-            // ones with only TipoOperazione set. The source's entries are not carried over.
+            // The new object's per-operation entries are copies of this instance's entries.
             RecordTempoTot objCopy = new RecordTempoTot();
+            if (_VettoreRecordTempoProduzione != null)
+            {
+                RecordTempoProduzione[] vettoreCopia = new RecordTempoProduzione[_VettoreRecordTempoProduzione.Length];
+                for (int i = 0; i < _VettoreRecordTempoProduzione.Length; i++)
+                {
+                    if (_VettoreRecordTempoProduzione[i] != null)
+                        vettoreCopia[i] = RecordTempoTotOperatore.CopiaRecordTempoProduzione(_VettoreRecordTempoProduzione[i]);
+                }
+                objCopy.VettoreRecordTempoProduzione = vettoreCopia;
+            }
             // Order line, employee and resource are duplicated with their own Copy, so the new
             // record does not share these objects with the source.
             objCopy.RecordRigaOrdinePro = (RecordRigaOrdinePro)RecordRigaOrdinePro.Copy();

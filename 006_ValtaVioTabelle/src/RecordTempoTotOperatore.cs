@@ -76,7 +76,7 @@ namespace ValtaVio.Tabelle
             return objCopy;
         }
 
-        private static RecordTempoProduzione CopiaRecordTempoProduzione(RecordTempoProduzione origine)
+        internal static RecordTempoProduzione CopiaRecordTempoProduzione(RecordTempoProduzione origine)
         {
             RecordTempoProduzione copia = new RecordTempoProduzione();
             copia.RecordRigaOrdinePro = (RecordRigaOrdinePro)origine.RecordRigaOrdinePro.Copy();

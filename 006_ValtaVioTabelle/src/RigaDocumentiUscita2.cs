@@ -455,9 +455,9 @@ namespace ValtaVio.Tabelle
 
             if (dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows.Count == 1)
             {
-                // The direct string casts throw if CFDESA or CFDES2 is DBNull.
-                this.RecordCommento.Commento1 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["CFDESA"];
-                this.RecordCommento.Commento2 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["CFDES2"];
+                // The direct string casts throw if COMMENTO1 or COMMENTO2 is DBNull.
+                this.RecordCommento.Commento1 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["COMMENTO1"];
+                this.RecordCommento.Commento2 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["COMMENTO2"];
 
                 return true;
             }
@@ -532,8 +532,8 @@ namespace ValtaVio.Tabelle
 
             if (dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows.Count == 1)
             {
-                this.RecordCommento.Commento1 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["CFDESA"];
-                this.RecordCommento.Commento2 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["CFDES2"];
+                this.RecordCommento.Commento1 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["COMMENTO1"];
+                this.RecordCommento.Commento2 = (string)dsCommenti.Tables[tc.DatiTabella.NomeTabella].Rows[0]["COMMENTO2"];
 
                 return true;
             }

@@ -261,13 +261,12 @@ namespace ValtaVio.Tabelle
                         c++;
                         magazz = new RecordMagazzinoArticolo((string)row["CODICE"], Convert.ToInt32(row["MAGAZZINO"]));
                         magazz.DatabaseBralarex = this.DatabaseBralarex;
-                        // The stock row is loaded before ScriveDati, so the UPDATE built next
-                        // starts from the values currently stored for that article and warehouse.
+                        // CaricaDati creates the stock row when it is missing; the UPDATE built
+                        // next adds the deltas to the values stored for that article and warehouse.
                         magazz.CaricaDati();
                         // The converted delivered quantity is passed once as a positive value and
                         // once negated, in two different argument positions of the stock movement.
-                        magazz.ScriveDati((double)row["INCONSEGNACONV"], 0, 0, 0, 0, 0, (-1 * (double)row["INCONSEGNACONV"]), 0);
-                        daScrivere[c] = magazz.UpdateStringaLiscio();
+                        daScrivere[c] = magazz.UpdateStringaSomma((double)row["INCONSEGNACONV"], 0, 0, 0, 0, 0, (-1 * (double)row["INCONSEGNACONV"]), 0);
                         magazz = null;
                         c++;
                         contatore++;

@@ -751,9 +751,9 @@ namespace Talbetro
                     // CreateXml gets the UI language, and the two can differ.
                     Bralarex.XmlDoc.Xml_Mec_Brinelio p23 = ControlliMekerp.WrapperUBLServer.StampaBrinelio(this.myWizardP22.quotation, System.Globalization.CultureInfo.CurrentCulture.Name);
                     // crea xml p23
-                    string piazza = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
+                    string linguaInterfaccia = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
 
-                    string testoXml = p23.CreateXml(piazza);
+                    string testoXml = p23.CreateXml(linguaInterfaccia);
 
                     if (testoXml != null)
                     {
@@ -813,9 +813,9 @@ namespace Talbetro
                     {
                         Bralarex.XmlDoc.Xml_Mec_Brinelio p23 = ControlliMekerp.WrapperUBLServer.StampaBrinelio(this.myWizardP22.quotation, System.Globalization.CultureInfo.CurrentCulture.Name);
 
-                        string piazza = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
+                        string linguaInterfaccia = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
 
-                        string testoXml = p23.CreateXml(piazza);
+                        string testoXml = p23.CreateXml(linguaInterfaccia);
 
                         if (testoXml != null)
                         {
@@ -893,9 +893,9 @@ namespace Talbetro
 
                         Bralarex.XmlDoc.Xml_Mec_Brinelio p23 = ControlliMekerp.WrapperUBLServer.StampaBrinelio(this.myWizardP22.quotation, System.Globalization.CultureInfo.CurrentCulture.Name);
                         // crea xml p23
-                        string piazza = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
+                        string linguaInterfaccia = System.Threading.Thread.CurrentThread.CurrentUICulture.ToString();
 
-                        string testoXml = p23.CreateXml(piazza);
+                        string testoXml = p23.CreateXml(linguaInterfaccia);
 
                         if (testoXml != null)
                         {
@@ -941,16 +941,16 @@ namespace Talbetro
 
                                 driver.Options = options;
 
-                                XmlDocument async_generic_doc = new XmlDocument();
-                                async_generic_doc.XmlResolver = null;
+                                XmlDocument documentoFo = new XmlDocument();
+                                documentoFo.XmlResolver = null;
 
-                                async_generic_doc.Load(fo_filePath);
+                                documentoFo.Load(fo_filePath);
                                 
                                 FileInfo pdf = new FileInfo(pdf_filePath);
 
                                 FileStream output = pdf.OpenWrite();
                             
-                                driver.Render(async_generic_doc, output);
+                                driver.Render(documentoFo, output);
 
                                 output.Close();
                                 output.Dispose();

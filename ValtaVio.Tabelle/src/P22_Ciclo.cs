@@ -40,7 +40,7 @@ namespace ValtaVio.Tabelle
         private P22_Lavorazione_Morfo _RecordP22_Lavorazione_Morfo;
         private P22_Lavorazione_Value _RecordP22_Lavorazione_Value;
         private double dCoefficienteDiAggiornamentoTempoLavMateriale = 1;
-        private bool bGsstioneFormule = false;
+        private bool bGestioneFormule = false;
 
 		private double dcoeffDifficolta1 = 1;
 		private double dcoeffDifficolta2 = 1;
@@ -67,7 +67,7 @@ namespace ValtaVio.Tabelle
         /// <summary>
         /// Per determinare se almeno una formula in una riga a una determinata routine e' attiva
         /// </summary>
-        public bool GsstioneFormule { get { return bGsstioneFormule; } set { bGsstioneFormule = value; } }
+        public bool GestioneFormule { get { return bGestioneFormule; } set { bGestioneFormule = value; } }
         /// <summary>
         /// Coefficiente che aggiorna il tempo di lavorazione sulla base della tipologia di materiale
         /// </summary>
@@ -324,7 +324,7 @@ namespace ValtaVio.Tabelle
                
                 // A formula in use is loaded from the step's own values via CreaCollezione(this,
                 // n, formula). That happens only with a database and a positive formula number.
-                // The value is set through the property, so GsstioneFormule is recomputed by this
+                // The value is set through the property, so GestioneFormule is recomputed by this
                 // assignment.
                 if (riga["USOFORMULA1"] != DBNull.Value)
                 {
@@ -857,11 +857,11 @@ namespace ValtaVio.Tabelle
             // from each NFormulaInUso setter to keep the flag in step.
             if ((iNFormulaInUso1 > 0) || (iNFormulaInUso2 > 0) || (iNFormulaInUso3 > 0) || (iNFormulaInUso4 > 0))
             {
-                bGsstioneFormule = true;
+                bGestioneFormule = true;
             }
             else
             {
-                bGsstioneFormule = false;
+                bGestioneFormule = false;
             }
         }
 

@@ -313,7 +313,7 @@ namespace ControlliMekerp
                     {
                         // The creation date is held as an integer, so the text must be a plain
                         // whole number.
-                        record.DataCreazione = Convert.ToInt32(node.InnerText.ToString());
+                        record.DataCreazione = Convert.ToInt32(node.InnerText);
                     }
                     catch (Exception ex)
                     {
@@ -334,7 +334,7 @@ namespace ControlliMekerp
                             {
                                 // The item record is expected to be created by the quotation
                                 // constructor; if it is null, the name is skipped silently.
-                                record.RecordArticolo2.Codice = node1.InnerText.ToString();
+                                record.RecordArticolo2.Codice = node1.InnerText;
                             }
                             catch (Exception)
                             {
@@ -346,7 +346,7 @@ namespace ControlliMekerp
                         {
                             try
                             {
-                                record.RecordArticolo2.Descrizione = node1.InnerText.ToString();
+                                record.RecordArticolo2.Descrizione = node1.InnerText;
                             }
                             catch (Exception)
                             {
@@ -359,8 +359,7 @@ namespace ControlliMekerp
                             try
                             {
 
-                                valoreCaricato = "";
-                                valoreCaricato = node1.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                valoreCaricato = node1.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                 record.QtaOrdinata = Convert.ToDouble(valoreCaricato, nfi);
                             }
                             catch (Exception)
@@ -384,7 +383,7 @@ namespace ControlliMekerp
                             valoreCaricato = "";
                             try
                             {
-                                valoreCaricato = node1.InnerText.ToString();
+                                valoreCaricato = node1.InnerText;
                             }
                             catch (Exception)
                             {
@@ -424,8 +423,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.lunghezzaSaldatura = Convert.ToDouble(valoreCaricato, nfi);
                                             }
                                             catch (Exception)
@@ -439,8 +437,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.spessoreSaldatura = Convert.ToDouble(valoreCaricato, nfi);
                                             }
                                             catch (Exception)
@@ -473,7 +470,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {   valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RengeNumeroComponenti.Minimo = Convert.ToInt32(valoreCaricato);
                                             }
                                             catch (Exception)
@@ -485,8 +482,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RengeNumeroComponenti.Massimo = Convert.ToInt32(valoreCaricato);
                                             }
                                             catch (Exception)
@@ -506,8 +502,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RengeMassimoIngombro.Minimo = Convert.ToInt32(valoreCaricato);
                                             }
                                             catch (Exception)
@@ -519,8 +514,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RengeMassimoIngombro.Massimo = Convert.ToInt32(valoreCaricato);
                                             }
                                             catch (Exception)
@@ -543,8 +537,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.tipoDiCollaudo.Codice = Convert.ToInt32(valoreCaricato);
                                             }
                                             catch (Exception)
@@ -556,7 +549,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                record.tipoDiCollaudo.DescrizioneDefault = node3.InnerText.ToString();
+                                                record.tipoDiCollaudo.DescrizioneDefault = node3.InnerText;
                                             }
                                             catch (Exception)
                                             {
@@ -572,8 +565,7 @@ namespace ControlliMekerp
                                 {
                                     try
                                     {
-                                        valoreCaricato = "";
-                                        valoreCaricato = node2.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                        valoreCaricato = node2.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                         record.numeroDiPiazzamenti = Convert.ToInt32(valoreCaricato);
                                     }
                                     catch (Exception)
@@ -596,8 +588,7 @@ namespace ControlliMekerp
                         {
                             try
                             {
-                                valoreCaricato = "";
-                                valoreCaricato = node1.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                valoreCaricato = node1.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                 record.sfridoGenerale = Convert.ToDouble(valoreCaricato, nfi);
                             }
                             catch (Exception)
@@ -624,7 +615,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                rigaMatPreventivo.Descrizione = node3.InnerText.ToString();
+                                                rigaMatPreventivo.Descrizione = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -645,8 +636,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RecordArticolo2.PesoNetto = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -659,8 +649,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.RecordArticolo2.PesoLordo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -683,7 +672,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                rigaMatPreventivo.RecordMateriale.Descrizione = node3.InnerText.ToString();
+                                                rigaMatPreventivo.RecordMateriale.Descrizione = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -696,8 +685,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 rigaMatPreventivo.Codice = Convert.ToInt32(valoreCaricato);
 
                                             }
@@ -710,8 +698,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 rigaMatPreventivo.Costo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -724,8 +711,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 rigaMatPreventivo.PesoSpecifico = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -743,7 +729,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        rigaMatPreventivo.RecordMateriale.Descrizione = node4.InnerText.ToString();
+                                                        rigaMatPreventivo.RecordMateriale.Descrizione = node4.InnerText;
 
                                                     }
                                                     catch (Exception)
@@ -758,7 +744,7 @@ namespace ControlliMekerp
                                                     {
                                                         // IdFamily is parsed without swapping the separator,
                                                         // so it must be a plain whole number.
-                                                        rigaMatPreventivo.RecordMateriale.Codice= Convert.ToInt32(node4.InnerText.ToString());
+                                                        rigaMatPreventivo.RecordMateriale.Codice= Convert.ToInt32(node4.InnerText);
 
                                                     }
                                                     catch (Exception)
@@ -796,7 +782,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        comp.MaterialeDettagli.Descrizione = node4.InnerText.ToString();
+                                                        comp.MaterialeDettagli.Descrizione = node4.InnerText;
 
                                                     }
                                                     catch (Exception)
@@ -817,7 +803,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        comp.MaterialeDettagli.RecordMateriale.Descrizione = node4.InnerText.ToString();
+                                                        comp.MaterialeDettagli.RecordMateriale.Descrizione = node4.InnerText;
 
                                                     }
                                                     catch (Exception)
@@ -830,8 +816,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        valoreCaricato = "";
-                                                        valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                        valoreCaricato = node4.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                         comp.MaterialeDettagli.Codice = Convert.ToInt32(valoreCaricato);
 
                                                     }
@@ -844,8 +829,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        valoreCaricato = "";
-                                                        valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                        valoreCaricato = node4.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                         comp.MaterialeDettagli.Costo = Convert.ToDouble(valoreCaricato, nfi);
 
                                                     }
@@ -858,8 +842,7 @@ namespace ControlliMekerp
                                                 {
                                                     try
                                                     {
-                                                        valoreCaricato = "";
-                                                        valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                        valoreCaricato = node4.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                         comp.MaterialeDettagli.PesoSpecifico = Convert.ToDouble(valoreCaricato, nfi);
 
                                                     }
@@ -877,7 +860,7 @@ namespace ControlliMekerp
                                                         {
                                                             try
                                                             {
-                                                                comp.MaterialeDettagli.RecordMateriale.Descrizione = node5.InnerText.ToString();
+                                                                comp.MaterialeDettagli.RecordMateriale.Descrizione = node5.InnerText;
 
                                                             }
                                                             catch (Exception)
@@ -890,7 +873,7 @@ namespace ControlliMekerp
                                                         {
                                                             try
                                                             {
-                                                                comp.MaterialeDettagli.RecordMateriale.Codice = Convert.ToInt32(node5.InnerText.ToString());
+                                                                comp.MaterialeDettagli.RecordMateriale.Codice = Convert.ToInt32(node5.InnerText);
 
                                                             }
                                                             catch (Exception)
@@ -907,8 +890,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 comp.Qty = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -921,8 +903,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 comp.Sfrido = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -934,8 +915,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 comp.DimX = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -947,8 +927,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 comp.DimY = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -960,8 +939,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 comp.DimZ = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -983,8 +961,7 @@ namespace ControlliMekerp
                                                     {
                                                         try
                                                         {
-                                                            valoreCaricato = "";
-                                                            valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                            valoreCaricato = node4.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                             comp.NumeroPieghe =Convert.ToInt32 (valoreCaricato);
 
                                                         }
@@ -996,8 +973,7 @@ namespace ControlliMekerp
                                                     {
                                                         try
                                                         {
-                                                            valoreCaricato = "";
-                                                            valoreCaricato = node4.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                            valoreCaricato = node4.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                             comp.SviluppoTaglioLaser = Convert.ToDouble(valoreCaricato, nfi);
 
                                                         }
@@ -1044,7 +1020,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                               task.Codice = Convert.ToInt32(node3.InnerText.ToString());
+                                               task.Codice = Convert.ToInt32(node3.InnerText);
 
                                             }
                                             catch (Exception)
@@ -1057,7 +1033,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                               task.RecordP22_Lavorazione_Value.Codice = Convert.ToInt32(node3.InnerText.ToString());
+                                               task.RecordP22_Lavorazione_Value.Codice = Convert.ToInt32(node3.InnerText);
 
                                             }
                                             catch (Exception)
@@ -1070,7 +1046,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.RecordP22_Lavorazione_Morfo.Codice = Convert.ToInt32(node3.InnerText.ToString());
+                                                task.RecordP22_Lavorazione_Morfo.Codice = Convert.ToInt32(node3.InnerText);
 
                                             }
                                             catch (Exception)
@@ -1083,7 +1059,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.RecordP22_Lavorazione_Morfo.UM.Codice = node3.InnerText.ToString();
+                                                task.RecordP22_Lavorazione_Morfo.UM.Codice = node3.InnerText;
                                                     
 
                                             }
@@ -1097,7 +1073,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.TipoCosto1= node3.InnerText.ToString();
+                                                task.TipoCosto1= node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -1110,7 +1086,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.TipoCosto2 = node3.InnerText.ToString();
+                                                task.TipoCosto2 = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -1122,7 +1098,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.TipoCosto3 = node3.InnerText.ToString();
+                                                task.TipoCosto3 = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -1134,7 +1110,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                task.TipoCosto4 = node3.InnerText.ToString();
+                                                task.TipoCosto4 = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -1150,8 +1126,8 @@ namespace ControlliMekerp
                                             // shape record.
                                             try
                                             {
-                                                task.RecordP22_Lavorazione_Value.Descrizione = node3.InnerText.ToString();
-                                                task.RecordP22_Lavorazione_Morfo.Descrizione = node3.InnerText.ToString();
+                                                task.RecordP22_Lavorazione_Value.Descrizione = node3.InnerText;
+                                                task.RecordP22_Lavorazione_Morfo.Descrizione = node3.InnerText;
 
                                             }
                                             catch (Exception)
@@ -1163,7 +1139,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = node3.InnerText.ToString();
+                                                valoreCaricato = node3.InnerText;
                                                 // A blank default description keeps the plain
                                                 // Description text. A non-blank one is used as a
                                                 // resource key, and the localized text replaces the
@@ -1190,8 +1166,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                    task.RecordP22_Lavorazione_Value.Lavorazione.CostoStandard = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -1204,8 +1179,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 task.Output1 = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -1218,8 +1192,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 task.Output2 = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -1232,8 +1205,7 @@ namespace ControlliMekerp
                                         {
                                             try
                                             {
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 task.RecordP22_Lavorazione_Morfo.CostoStandard = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }
@@ -1271,7 +1243,7 @@ namespace ControlliMekerp
                         // note
                         if(node1.Name== "cbc:Note")
                         {
-                            record.Note = node1.InnerText.ToString();
+                            record.Note = node1.InnerText;
                         }
                         // prezzo
                         if(node1.Name== "cac:LineItem")
@@ -1287,8 +1259,7 @@ namespace ControlliMekerp
                                             try
                                             {
 
-                                                valoreCaricato = "";
-                                                valoreCaricato = node3.InnerText.ToString().Replace(".", nfi.NumberDecimalSeparator);;
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);;
                                                 record.PrezzoLordo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }

@@ -1473,7 +1473,7 @@ namespace Talbetro
                 {
                     try
                     {
-                        valore = node.InnerText.ToString();
+                        valore = node.InnerText;
                     }
                     catch
                     {

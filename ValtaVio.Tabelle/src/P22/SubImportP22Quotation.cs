@@ -1009,7 +1009,7 @@ namespace ValtaVio.Tabelle.P22
                                 {
                                     try
                                     {
-                                        rP["NOTE"] = childNode.InnerText.ToString().TrimEnd();
+                                        rP["NOTE"] = childNode.InnerText.TrimEnd();
                                     }
                                     catch
                                     { }
@@ -1414,7 +1414,7 @@ namespace ValtaVio.Tabelle.P22
                                                     {
                                                         try
                                                         {
-                                                            rM["NOTE"] = childNode2.InnerText.ToString().TrimEnd();
+                                                            rM["NOTE"] = childNode2.InnerText.TrimEnd();
                                                         }
                                                         catch
                                                         { }

@@ -293,7 +293,7 @@ namespace BraveRix
         /// </summary>
         public virtual  void AggiornaFileConfigXml(string fileXml)
         {
-            if (this != null && ((UserControl)this).IsLoaded)
+            if (this != null && this.IsLoaded)
             {
                 
                     try

@@ -1259,7 +1259,7 @@ namespace ControlliMekerp
                                             try
                                             {
 
-                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);;
+                                                valoreCaricato = node3.InnerText.Replace(".", nfi.NumberDecimalSeparator);
                                                 record.PrezzoLordo = Convert.ToDouble(valoreCaricato, nfi);
 
                                             }

@@ -882,7 +882,7 @@ namespace Talbetro
                         }
                         else
                         {
-                            filePath = myWizardP22.quotation.RecordArticolo2.Codice + "_" + myWizardP22.quotation.QtaOrdinata.ToString() + "_" + myWizardP22.quotation.DataCreazione.ToString(); ;
+                            filePath = myWizardP22.quotation.RecordArticolo2.Codice + "_" + myWizardP22.quotation.QtaOrdinata.ToString() + "_" + myWizardP22.quotation.DataCreazione.ToString();
                         }
 
                         // With item A100 and quantity 5 this gives Temp\A100_5.xml, followed by

@@ -793,7 +793,7 @@ namespace ValtaVio.Tabelle
                     }
                     for (int j = 0; j < vetoreW.Length; j++)
                     {
-                        vw[j + vetoreW2.Length] = vetoreW[j];;
+                        vw[j + vetoreW2.Length] = vetoreW[j];
                     }
                 }
                 else
@@ -807,7 +807,7 @@ namespace ValtaVio.Tabelle
                         }
                         for (int j = 0; j < vetoreW.Length; j++)
                         {
-                            vw[j + vetoreW2.Length] = vetoreW[j]; ;
+                            vw[j + vetoreW2.Length] = vetoreW[j];
                         }
                     }
                     else
@@ -815,7 +815,7 @@ namespace ValtaVio.Tabelle
                         vw = new string[vetoreW.Length];
                         for (int j = 0; j < vetoreW.Length; j++)
                         {
-                            vw[j] = vetoreW[j]; ;
+                            vw[j] = vetoreW[j];
                         }
                     }
                 }

@@ -42,8 +42,8 @@ namespace ValtaVio.Tabelle
             _RecordAnagrafico = new RecordAnagrafico();
             dImponibile = 0;
             dImporto = 0;
-            dImponibileValuta = 0; ;
-            dImportoValuta = 0; ;
+            dImponibileValuta = 0;
+            dImportoValuta = 0;
             dImposta = 0;
             dImpostaValuta = 0;
             _RecordTipoDoc = new RecordTipoDoc();
@@ -66,8 +66,8 @@ namespace ValtaVio.Tabelle
             _RecordAnagrafico = new RecordAnagrafico();
             dImponibile = 0;
             dImporto = 0;
-            dImponibileValuta = 0; ;
-            dImportoValuta = 0; ;
+            dImponibileValuta = 0;
+            dImportoValuta = 0;
             dImposta = 0;
             dImpostaValuta = 0;
             _RecordTipoDoc = new RecordTipoDoc();
@@ -90,8 +90,8 @@ namespace ValtaVio.Tabelle
             _RecordAnagrafico = new RecordAnagrafico();
             dImponibile = 0;
             dImporto = 0;
-            dImponibileValuta = 0; ;
-            dImportoValuta = 0; ;
+            dImponibileValuta = 0;
+            dImportoValuta = 0;
             dImposta = 0;
             dImpostaValuta = 0;
             _RecordTipoDoc = new RecordTipoDoc();
@@ -114,8 +114,8 @@ namespace ValtaVio.Tabelle
             _RecordAnagrafico = new RecordAnagrafico();
             dImponibile = 0;
             dImporto = 0;
-            dImponibileValuta = 0; ;
-            dImportoValuta = 0; ;
+            dImponibileValuta = 0;
+            dImportoValuta = 0;
             dImposta = 0;
             dImpostaValuta = 0;
             _RecordTipoDoc = new RecordTipoDoc();

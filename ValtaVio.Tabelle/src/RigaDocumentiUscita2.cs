@@ -420,7 +420,7 @@ namespace ValtaVio.Tabelle
             this.RecordArticolo2.StatoArticolo.Codice = Convert.ToInt32(riga["STATOARTICOLO"]);
             if (riga["DESCRSTATO"] != System.DBNull.Value)
             {
-                this.RecordArticolo2.StatoArticolo.Descrizione = riga["DESCRSTATO"].ToString().TrimEnd(); ;
+                this.RecordArticolo2.StatoArticolo.Descrizione = riga["DESCRSTATO"].ToString().TrimEnd();
             }
             if (riga["CODICECONTO"] != System.DBNull.Value)
             {

@@ -41,8 +41,8 @@ namespace ValtaVio.Tabelle
                     RecordPasso.RecordDDT.DataBolla = Convert.ToInt32(MyRigaDati["DATABOLLA"]);
                     RecordPasso.RecordDDT.NumeroBolla = Convert.ToInt32(MyRigaDati["NUMEROBOLLA"]);
                     RecordPasso.RecordDDT.SuffBolla = Convert.ToString(MyRigaDati["SUFFISSOBOLLA"]);
-                    RecordPasso.RecordAnagrafico.PreCodice = Convert.ToInt32(MyRigaDati["PRECODICE"]); ;
-                    RecordPasso.RecordAnagrafico.Codice = Convert.ToInt32(MyRigaDati["CODICE"]); ;
+                    RecordPasso.RecordAnagrafico.PreCodice = Convert.ToInt32(MyRigaDati["PRECODICE"]);
+                    RecordPasso.RecordAnagrafico.Codice = Convert.ToInt32(MyRigaDati["CODICE"]);
 
                     RecordPasso.Contatore = Convert.ToInt32(MyRigaDati["CONTA"]);
                     RecordPasso.RecordAnagrafico.RecordIVA.Codice = Convert.ToString(MyRigaDati["IVA"]);
@@ -98,8 +98,8 @@ namespace ValtaVio.Tabelle
                     RecordPasso.DataCreazione = Convert.ToInt32(MyRigaDati["DATAREG"]);
                     RecordPasso.RecordDDT.DataBolla = Convert.ToInt32(MyRigaDati["DATABOLLA"]);
                     RecordPasso.RecordDDT.NumeroBolla = Convert.ToInt32(MyRigaDati["NUMEROBOLLA"]);                    
-                    RecordPasso.RecordAnagrafico.PreCodice = Convert.ToInt32(MyRigaDati["PRECODICE"]); ;
-                    RecordPasso.RecordAnagrafico.Codice = Convert.ToInt32(MyRigaDati["CODICE"]); ;
+                    RecordPasso.RecordAnagrafico.PreCodice = Convert.ToInt32(MyRigaDati["PRECODICE"]);
+                    RecordPasso.RecordAnagrafico.Codice = Convert.ToInt32(MyRigaDati["CODICE"]);
                     RecordPasso.Contatore = Convert.ToInt32(MyRigaDati["CONTA"]);
 
                     

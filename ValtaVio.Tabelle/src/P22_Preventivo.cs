@@ -235,8 +235,8 @@ namespace ValtaVio.Tabelle
 
         }
         /// <summary>
-        /// This overload always reloads cycle, material and header, saving them when salva is
-        /// true, and returns false in read-only mode.
+        /// This overload always reloads cycle and material, saving them when salva is true, and
+        /// returns false in read-only mode.
         /// </summary>
         public Boolean Reload(Boolean salva)
         {

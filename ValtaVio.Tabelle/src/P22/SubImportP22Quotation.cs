@@ -2194,6 +2194,7 @@ namespace ValtaVio.Tabelle.P22
                     foreach (System.Data.DataRow r in dst.Tables["P22_CICLO"].Rows)
                     {
                         bool processoInCache = false;
+                        bool[] formulaInCache = new bool[5];
                         #region ciclo parametrico
                         // Rows with any other TYPE are skipped here and keep their OK_PROCESS
                         // value.
@@ -2304,13 +2305,15 @@ namespace ValtaVio.Tabelle.P22
                                                             r["OK_FORMULA1"] = true;
                                                         }
 
+                                                        formulaInCache[1] = true;
+
                                                         break;
                                                     }
                                                 }
                                             }
                                         }
 
-                                        if (!System.Convert.ToBoolean(r["OK_FORMULA1"]))
+                                        if (!System.Convert.ToBoolean(r["OK_FORMULA1"]) && !formulaInCache[1])
                                         {
                                             // A formula without a name or calculation text is not
                                             // looked up, so the slot stays unresolved and rejects
@@ -2371,13 +2374,15 @@ namespace ValtaVio.Tabelle.P22
                                                             r["OK_FORMULA2"] = true;
                                                         }
 
+                                                        formulaInCache[2] = true;
+
                                                         break;
                                                     }
                                                 }
                                             }
                                         }
 
-                                        if (!System.Convert.ToBoolean(r["OK_FORMULA2"]))
+                                        if (!System.Convert.ToBoolean(r["OK_FORMULA2"]) && !formulaInCache[2])
                                         {
                                             if (r["NAMEFORMULA2"].ToString().Length > 0 && r["CALCFORMULA2"].ToString().Length > 0)
                                             {
@@ -2427,13 +2432,15 @@ namespace ValtaVio.Tabelle.P22
 
                                                             r["OK_FORMULA3"] = true;
                                                         }
+                                                        formulaInCache[3] = true;
+
                                                         break;
                                                     }
                                                 }
                                             }
                                         }
 
-                                        if (!System.Convert.ToBoolean(r["OK_FORMULA3"]))
+                                        if (!System.Convert.ToBoolean(r["OK_FORMULA3"]) && !formulaInCache[3])
                                         {
                                             if (r["NAMEFORMULA3"].ToString().Length > 0 && r["CALCFORMULA3"].ToString().Length > 0)
                                             {
@@ -2484,13 +2491,15 @@ namespace ValtaVio.Tabelle.P22
                                                             r["OK_FORMULA4"] = true;
                                                         }
 
+                                                        formulaInCache[4] = true;
+
                                                         break;
                                                     }
                                                 }
                                             }
                                         }
 
-                                        if (!System.Convert.ToBoolean(r["OK_FORMULA4"]))
+                                        if (!System.Convert.ToBoolean(r["OK_FORMULA4"]) && !formulaInCache[4])
                                         {
                                             if (r["NAMEFORMULA4"].ToString().Length > 0 && r["CALCFORMULA4"].ToString().Length > 0)
                                             {

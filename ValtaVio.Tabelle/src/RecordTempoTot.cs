@@ -47,15 +47,7 @@ namespace ValtaVio.Tabelle
             // The new object's per-operation entries are copies of this instance's entries.
             RecordTempoTot objCopy = new RecordTempoTot();
             if (_VettoreRecordTempoProduzione != null)
-            {
-                RecordTempoProduzione[] vettoreCopia = new RecordTempoProduzione[_VettoreRecordTempoProduzione.Length];
-                for (int i = 0; i < _VettoreRecordTempoProduzione.Length; i++)
-                {
-                    if (_VettoreRecordTempoProduzione[i] != null)
-                        vettoreCopia[i] = RecordTempoTotOperatore.CopiaRecordTempoProduzione(_VettoreRecordTempoProduzione[i]);
-                }
-                objCopy.VettoreRecordTempoProduzione = vettoreCopia;
-            }
+                objCopy.VettoreRecordTempoProduzione = RecordTempoTotOperatore.CopiaVettoreRecordTempoProduzione(_VettoreRecordTempoProduzione);
             // Order line, employee and resource are duplicated with their own Copy, so the new
             // record does not share these objects with the source.
             objCopy.RecordRigaOrdinePro = (RecordRigaOrdinePro)RecordRigaOrdinePro.Copy();

@@ -47,15 +47,7 @@ namespace ValtaVio.Tabelle
             // The new object's per-operation entries are copies of this instance's entries.
             RecordTempoTotOperatore objCopy = new RecordTempoTotOperatore();
             if (_VettoreRecordTempoProduzione != null)
-            {
-                RecordTempoProduzione[] vettoreCopia = new RecordTempoProduzione[_VettoreRecordTempoProduzione.Length];
-                for (int i = 0; i < _VettoreRecordTempoProduzione.Length; i++)
-                {
-                    if (_VettoreRecordTempoProduzione[i] != null)
-                        vettoreCopia[i] = CopiaRecordTempoProduzione(_VettoreRecordTempoProduzione[i]);
-                }
-                objCopy.VettoreRecordTempoProduzione = vettoreCopia;
-            }
+                objCopy.VettoreRecordTempoProduzione = CopiaVettoreRecordTempoProduzione(_VettoreRecordTempoProduzione);
             // Each related record is duplicated through its own Copy and cast back, so the copy
             // does not share these objects with the source.
             objCopy.RecordRigaOrdinePro = (RecordRigaOrdinePro)RecordRigaOrdinePro.Copy();
@@ -76,7 +68,18 @@ namespace ValtaVio.Tabelle
             return objCopy;
         }
 
-        internal static RecordTempoProduzione CopiaRecordTempoProduzione(RecordTempoProduzione origine)
+        internal static RecordTempoProduzione[] CopiaVettoreRecordTempoProduzione(RecordTempoProduzione[] vettore)
+        {
+            RecordTempoProduzione[] vettoreCopia = new RecordTempoProduzione[vettore.Length];
+            for (int i = 0; i < vettore.Length; i++)
+            {
+                if (vettore[i] != null)
+                    vettoreCopia[i] = CopiaRecordTempoProduzione(vettore[i]);
+            }
+            return vettoreCopia;
+        }
+
+        private static RecordTempoProduzione CopiaRecordTempoProduzione(RecordTempoProduzione origine)
         {
             RecordTempoProduzione copia = new RecordTempoProduzione();
             copia.RecordRigaOrdinePro = (RecordRigaOrdinePro)origine.RecordRigaOrdinePro.Copy();

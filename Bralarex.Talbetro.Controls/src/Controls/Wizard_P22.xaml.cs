@@ -2279,26 +2279,14 @@ namespace Bralarex.Talbetro.Controls
                         {
                             // The lathes 1 (CNC, 250) and 2 (CNC, 250, motorized) take the
                             // configuration's hourly costs.
-                            if (nodeProcessHourlyCost.Attributes["name"].Value.ToString() == "LatheCNC250")
+                            string nomeTornio = nodeProcessHourlyCost.Attributes["name"].Value.ToString();
+                            int codiceTornio = nomeTornio == "LatheCNC250" ? 1 : nomeTornio == "LatheCNC250Motorized" ? 2 : 0;
+                            foreach (Tornio torno in Observable_listaTorni)
                             {
-                                foreach (Tornio torno in Observable_listaTorni)
+                                if (codiceTornio > 0 && torno.Codice == codiceTornio)
                                 {
-                                    if (torno.Codice == 1)
-                                    {
-                                        torno.CostoOrario = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
-                                        break;
-                                    }
-                                }
-                            }
-                            if (nodeProcessHourlyCost.Attributes["name"].Value.ToString() == "LatheCNC250Motorized")
-                            {
-                                foreach (Tornio torno in Observable_listaTorni)
-                                {
-                                    if (torno.Codice == 2)
-                                    {
-                                        torno.CostoOrario = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
-                                        break;
-                                    }
+                                    torno.CostoOrario = Convert.ToDouble(nodeProcessHourlyCost.Attributes["hourlycost"].Value.ToString().Trim().Replace(carDecimale, carDecimaleConvertitore));
+                                    break;
                                 }
                             }
                         }

@@ -114,7 +114,7 @@ namespace Bralarex.Function.Site
                 NetworkCredential credentials = new NetworkCredential(utenteSmtp, pwdSmtp);
                 invioMail = invioMail + Environment.NewLine + "autenticazione " + utenteSmtp + " - " + dominioSmtp;
                 smtpCli.Credentials = credentials;
-                smtpCli.EnableSsl = false;
+                smtpCli.EnableSsl = true;
             }
             else
             {

@@ -38,7 +38,8 @@ namespace Talbetro.Tests
                             continue;
                         }
                         string cmd = line.ToUpperInvariant();
-                        if (cmd.StartsWith("DATA")) { inData = true; writer.WriteLine("354 go ahead"); }
+                        if (cmd.StartsWith("EHLO")) { writer.WriteLine("250-localhost"); writer.WriteLine("250 AUTH PLAIN LOGIN"); }
+                        else if (cmd.StartsWith("DATA")) { inData = true; writer.WriteLine("354 go ahead"); }
                         else if (cmd.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
                         else writer.WriteLine("250 ok");
                     }
@@ -70,6 +71,16 @@ namespace Talbetro.Tests
             esito = SiteEmailManager.SendEmail("from@example.com", "to@example.com", "Talbetro", "Suggestion", "body", serverSmtp: "127.0.0.1", portaServer: porta);
             Assert.NotEqual("", esito);
             Assert.Contains("destinatario to@example.com", esito);
+
+            // with a user and password set, a server that offers no STARTTLS gets no AUTH: the error comes back instead
+            listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            dialogo = AscoltaSmtp(listener);
+            esito = SiteEmailManager.SendEmail("from@example.com", "to@example.com", "Talbetro", "Suggestion", "body", serverSmtp: "127.0.0.1", portaServer: ((IPEndPoint)listener.LocalEndpoint).Port, utenteSmtp: "utente", pwdSmtp: "segreta");
+            Assert.NotEqual("", esito);
+            Assert.True(dialogo.Wait(10000));
+            listener.Stop();
+            Assert.DoesNotContain("AUTH", dialogo.Result);
         }
 
         [Fact]

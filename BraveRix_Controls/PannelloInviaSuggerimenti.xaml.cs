@@ -83,7 +83,7 @@ namespace BraveRix
                 sbody += txtSuggerimanto.Text;
  
                 //Send e-mail
-                string Status = SiteEmailManager.SendEmail(from, to, "", subject, sbody, "", "smtpout.mailservice.example", 25, "smtp@mailservice.example", "YOUR_SMTP_PASSWORD", "www.mailservice.example", linguaSuggerimenti);
+                string Status = SiteEmailManager.SendEmail(from, to, "", subject, sbody, "", "smtpout.mailservice.example", 25, "smtp@mailservice.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPasswordSuggerimenti"], "www.mailservice.example", linguaSuggerimenti);
                 if (Status.Length == 0)
                 {
                     // The address is written back only when the config had none, so an address

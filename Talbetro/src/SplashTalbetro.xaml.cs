@@ -397,7 +397,7 @@ namespace Talbetro
                 }
                 try
                 {
-                    String dest = Bralarex.Function.Site.SiteEmailManager.SendEmail("info@contoso.example", "info@contoso.example", "", srvr, st, "", "smtp.mailhost.example", 25, "info@contoso.example", "<SMTP_PASSWORD>", "BRINELIO", "");
+                    String dest = Bralarex.Function.Site.SiteEmailManager.SendEmail("info@contoso.example", "info@contoso.example", "", srvr, st, "", "smtp.mailhost.example", 25, "info@contoso.example", System.Configuration.ConfigurationManager.AppSettings["SmtpPasswordControllo"], "BRINELIO", "");
                 }
                 catch
                 {

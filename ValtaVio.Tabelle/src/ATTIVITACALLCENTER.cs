@@ -27,7 +27,7 @@ namespace ValtaVio.Tabelle
 	}
 
 	/// <summary>
-	/// Wraps CAL01_ATTIVITA; the list is unique by Codice through Add, as for item states.
+	/// Wraps CAL01_ATTIVITA; the list is unique by Codice within a company (Ditta) through Add.
 	/// </summary>
 	public class TabellaAttivitaCallCenter: TabellaDatabase
 	{
@@ -98,7 +98,7 @@ namespace ValtaVio.Tabelle
 			
 		}
 		/// <summary>
-		/// Appends without clearing; duplicate codes are skipped by Add.
+		/// Appends without clearing; a code already listed for the same company is skipped by Add.
 		/// </summary>
 		public void DataMember(string nomeTabella)
 		{
@@ -119,7 +119,7 @@ namespace ValtaVio.Tabelle
 		}
 
 		/// <summary>
-		/// Null means a record with that Codice was already listed.
+		/// Null means a record with that Codice and Ditta was already listed.
 		/// </summary>
 		public RecordAttivita Add(RecordAttivita Value)
 		{
@@ -170,7 +170,7 @@ namespace ValtaVio.Tabelle
 
 			foreach (RecordAttivita tmprecord in InnerList)
 			{
-				if (tmprecord.Codice==record.Codice)
+				if (tmprecord.Codice==record.Codice && tmprecord.Ditta==record.Ditta)
 				{
 					trovato=true;
 					break;

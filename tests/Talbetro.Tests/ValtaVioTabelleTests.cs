@@ -116,6 +116,28 @@ namespace Talbetro.Tests
         }
 
         [Fact]
+        public void AttivitaCallCenter_StessoCodiceInDueDitte_SuSqlite()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "attivita_" + Guid.NewGuid().ToString("N") + ".db");
+            try
+            {
+                DatabaseBralarex db = new DatabaseBralarex("Mono.Data.Sqlite", "Data Source=" + file);
+                Assert.True(db.EseguiComandi(new[] { "CREATE TABLE CAL01_ATTIVITA (CODICE INTEGER, DESCRIZIONE TEXT, DESCRIZIONEAGG TEXT, UTENTE INTEGER, CONTA INTEGER, IDDITTA INTEGER, DATACREAZIONE INTEGER)" }));
+
+                TabellaAttivitaCallCenter attivita = new TabellaAttivitaCallCenter(db);
+                Assert.Equal(1, attivita.Insert(new RecordAttivita { Descrizione = "Visita", Ditta = 1 }).Codice);
+                Assert.Equal(1, attivita.Insert(new RecordAttivita { Descrizione = "Chiamata", Ditta = 2 }).Codice);
+
+                attivita.CreaCollezione();
+                Assert.Equal(2, attivita.Count);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void Catalogo_MaterialiETorni()
         {
             SottoFamiglieMateriali materiali = new SottoFamiglieMateriali();

@@ -84,8 +84,8 @@ namespace ValtaVio.Tabelle
 			MyDataSet = dst;
 		}
 		/// <summary>
-		/// Reads the code from the CAUSALE column, not CODICE. The list is not cleared first, so
-		/// rows whose code is already present are dropped by Add.
+		/// The list is not cleared first, so rows whose code is already present are dropped by
+		/// Add.
 		/// </summary>
 		public void DataMember(string nomeTabella)
 		{
@@ -95,7 +95,7 @@ namespace ValtaVio.Tabelle
 				foreach (DataRow _myRow in MyDataSet.Tables[nomeTabella].Rows)
 				{
 					Wrecord = new RecordPorto();
-					Wrecord.Codice = Convert.ToString(_myRow["CAUSALE"]).Trim();
+					Wrecord.Codice = Convert.ToString(_myRow["CODICE"]).Trim();
 					Wrecord.Descrizione = _myRow["DESCRIZIONE"].ToString();
 					Wrecord.Contatore = Convert.ToInt32(_myRow["CONTA"]);
 					this.Add(Wrecord);

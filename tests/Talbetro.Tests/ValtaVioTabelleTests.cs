@@ -108,6 +108,11 @@ namespace Talbetro.Tests
                 Assert.Equal(2, porti.Insert(new RecordPorto { Codice = "02", Descrizione = "Assegnato" }).Contatore);
                 Assert.Null(porti.Insert(new RecordPorto { Codice = "01", Descrizione = "Doppione" }));
                 Assert.Equal(2, porti.DatiTabella.RicercaInt("SELECT COUNT(*) FROM PORTO"));
+
+                TabellaPorto rilette = new TabellaPorto(db);
+                rilette.DataBinding(rilette.RicercaDataset(new[] { " " }, new[] { "CODICE" }));
+                rilette.DataMember(rilette.DatiTabella.NomeTabella);
+                Assert.Equal(2, rilette.Count);
             }
             finally
             {

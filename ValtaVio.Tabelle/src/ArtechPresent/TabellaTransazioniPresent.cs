@@ -480,7 +480,7 @@ namespace ValtaVio.Tabelle.ArtechPresent
         /// <returns></returns>
         public DataSet RicercaDataset(string[] criteri, string[] ordinamento)
         {
-            string query = "SELECT  MARCATURE.MARCID AS CONTA,  MARCATURE.DATAORA,  MARCATURE.VERSO  FROM  MARCATURE  WHERE ";
+            string query = "SELECT  MARCATURE.*,  MARCATURE.MARCID AS CONTA  FROM  MARCATURE  WHERE ";
             int c = 0;
             //condizioni
             if (criteri[0] == " ")

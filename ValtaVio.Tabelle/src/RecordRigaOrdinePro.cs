@@ -569,10 +569,11 @@ namespace ValtaVio.Tabelle
                 RecordCicloOrd.RecordRisorsa.Codice = RecordRisorsa.Codice;
                 RecordCicloOrd.Riga = Riga;
 
-                // DATAINIZIOPROD and DATAFINEPROD are converted without a DBNull check. A null
-                // there throws and ends the load through the empty catch.
-                iDataInizioPro = Convert.ToInt32(riga["DATAINIZIOPROD"]);
-                iDataFinePro = Convert.ToInt32(riga["DATAFINEPROD"]);
+                // A null production date leaves 0, so the rest of the row still loads.
+                if (riga["DATAINIZIOPROD"] != DBNull.Value)
+                    iDataInizioPro = Convert.ToInt32(riga["DATAINIZIOPROD"]);
+                if (riga["DATAFINEPROD"] != DBNull.Value)
+                    iDataFinePro = Convert.ToInt32(riga["DATAFINEPROD"]);
 
                 if (riga["COMMENTO1"] != DBNull.Value)
                     RecordCommento.Commento1 = riga["COMMENTO1"].ToString();

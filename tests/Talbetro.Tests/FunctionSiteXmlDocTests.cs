@@ -29,20 +29,24 @@ namespace Talbetro.Tests
                     writer.WriteLine("220 localhost ready");
                     bool inData = false;
                     string line;
-                    while ((line = reader.ReadLine()) != null)
+                    try
                     {
-                        ricevuto.AppendLine(line);
-                        if (inData)
+                        while ((line = reader.ReadLine()) != null)
                         {
-                            if (line == ".") { inData = false; writer.WriteLine("250 queued"); }
-                            continue;
+                            ricevuto.AppendLine(line);
+                            if (inData)
+                            {
+                                if (line == ".") { inData = false; writer.WriteLine("250 queued"); }
+                                continue;
+                            }
+                            string cmd = line.ToUpperInvariant();
+                            if (cmd.StartsWith("EHLO")) { writer.WriteLine("250-localhost"); writer.WriteLine("250 AUTH PLAIN LOGIN"); }
+                            else if (cmd.StartsWith("DATA")) { inData = true; writer.WriteLine("354 go ahead"); }
+                            else if (cmd.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
+                            else writer.WriteLine("250 ok");
                         }
-                        string cmd = line.ToUpperInvariant();
-                        if (cmd.StartsWith("EHLO")) { writer.WriteLine("250-localhost"); writer.WriteLine("250 AUTH PLAIN LOGIN"); }
-                        else if (cmd.StartsWith("DATA")) { inData = true; writer.WriteLine("354 go ahead"); }
-                        else if (cmd.StartsWith("QUIT")) { writer.WriteLine("221 bye"); break; }
-                        else writer.WriteLine("250 ok");
                     }
+                    catch (IOException) { } // the client hung up first (no STARTTLS offered): keep what it sent
                 }
                 return ricevuto.ToString();
             });
